@@ -90,7 +90,7 @@ public class GameManager08 : BaseGameManager
 	{
 		yield return new WaitForSeconds(0.2f);
 		GetUpScreen.AllUpScreenClose();
-		yield return AddToStartStageTextSend("ステージクリア", delay_char:0.02f, is_adv:true, is_skip:true);
+		yield return AddToStartStageTextSend("ステージクリア", sendtime:0.02f, isend_uicoll:true, is_closebutton:true);
 		GetStageClear.EventStart(null);
 	}
 
@@ -100,7 +100,7 @@ public class GameManager08 : BaseGameManager
 
 		if(itembox.ItemName.Contains("プリント"))
 		{
-			AddToStartStageTextSend("PrintSheet", "プリントアップ", 0.02f, is_skip:true);
+			AddToStartStageTextSend("PrintSheet", "プリントアップ", 0.02f, is_closebutton:true);
 		}
 	}
 
@@ -110,11 +110,11 @@ public class GameManager08 : BaseGameManager
 		// The door line changes once the mother has been tapped for the first time.
 		if(!Session.GetBoolean("おかあちゃん1回目", false))
 		{
-			AddToStartStageTextSend("フラグ前ドアタップ", 0.02f, is_skip:true);
+			AddToStartStageTextSend("フラグ前ドアタップ", 0.02f, is_closebutton:true);
 		}
 		else
 		{
-			AddToStartStageTextSend("フラグ後ドアタップ", 0.02f, is_skip:true);
+			AddToStartStageTextSend("フラグ後ドアタップ", 0.02f, is_closebutton:true);
 		}
 	}
 
@@ -124,11 +124,11 @@ public class GameManager08 : BaseGameManager
 		if (!Session.GetBoolean("おかあちゃん1回目", false))
 		{
 			Session.SetBoolean("おかあちゃん1回目", true);
-			AddToStartStageTextSend("おかあちゃんタップ１回目", 0.02f, is_adv:true, is_skip:true);
+			AddToStartStageTextSend("おかあちゃんタップ１回目", 0.02f, isend_uicoll:true, is_closebutton:true);
 		}
 		else
 		{
-			AddToStartStageTextSend("おかあちゃんタップ２回目以降", 0.02f, is_skip:true);
+			AddToStartStageTextSend("おかあちゃんタップ２回目以降", 0.02f, is_closebutton:true);
 		}
 	}
 	#endregion
@@ -136,7 +136,7 @@ public class GameManager08 : BaseGameManager
 	public void OnSchoolBag()
 	{
 		GetUpScreen.OnUpScreenName("SchoolBag", true);
-		AddToStartStageTextSend("SchoolBag", "ランドセルアップ", 0.02f, is_skip:true);
+		AddToStartStageTextSend("SchoolBag", "ランドセルアップ", 0.02f, is_closebutton:true);
 	}
 
 	public void OnSchoolBagCover()
@@ -160,7 +160,7 @@ public class GameManager08 : BaseGameManager
 		printsheet.SetActive(false);
 		GetItem.OnItemGetTwoString("アイテム(プリント)", "PrintSheet");
 		GetUpScreen.OnUpScreenName("PrintSheet", false);
-		AddToStartStageTextSend("プリントアップ", 0.02f, is_skip:true);
+		AddToStartStageTextSend("プリントアップ", 0.02f, is_closebutton:true);
 	}
 
 	#region プリントボタン押下処理

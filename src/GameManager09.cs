@@ -74,7 +74,7 @@ public class GameManager09 : BaseGameManager
 		yield return new WaitForSeconds(0.2f);
 		GetUpScreen.AllUpScreenClose();
 		AudioController.Play("アップ");
-		yield return AddToStartStageTextSend("ステージクリア", delay_char:0.02f, is_adv:true, is_skip:true);
+		yield return AddToStartStageTextSend("ステージクリア", sendtime:0.02f, isend_uicoll:true, is_closebutton:true);
 		GetStageClear.EventStart(null);
 	}
 
@@ -84,11 +84,11 @@ public class GameManager09 : BaseGameManager
 
 		if(itembox.ItemName.Contains("100円"))
 		{
-			AddToStartStageTextSend("Money100yen", "１００円アップ", 0.02f, is_skip:true);
+			AddToStartStageTextSend("Money100yen", "１００円アップ", 0.02f, is_closebutton:true);
 		}
 		else if(itembox.ItemName.Contains("財布"))
 		{
-			AddToStartStageTextSend("Wallet", "お財布アップ", 0.02f, is_skip:true);
+			AddToStartStageTextSend("Wallet", "お財布アップ", 0.02f, is_closebutton:true);
 		}
 	}
 
@@ -97,12 +97,12 @@ public class GameManager09 : BaseGameManager
 		if(!Session.GetBoolean("おかあちゃん1回目", false))
 		{
 			AudioController.Play("アップ");
-			AddToStartStageTextSend("フラグ前おかあちゃん", 0.02f, is_skip:true);
+			AddToStartStageTextSend("フラグ前おかあちゃん", 0.02f, is_closebutton:true);
 		}
 		else if(!Session.GetBoolean("100円を入れる", false))
 		{
 			AudioController.Play("アップ");
-			AddToStartStageTextSend("お財布に１００円入れずに外へ出ようとする", 0.02f, is_skip:true);
+			AddToStartStageTextSend("お財布に１００円入れずに外へ出ようとする", 0.02f, is_closebutton:true);
 		}
 		else base.OnShop();
 	}
@@ -121,11 +121,11 @@ public class GameManager09 : BaseGameManager
 				GetItem.OnItemGetTwoString("アイテム(100円)", "Money100yen");
 				GetUpScreen.OnUpScreenName("Money100yen", true);
 			};
-			AddToStartStageTextSend(data, "おかあちゃんタップ１回目", 0.02f, is_skip:true);
+			AddToStartStageTextSend(data, "おかあちゃんタップ１回目", 0.02f, is_closebutton:true);
 		}
 		else
 		{
-			AddToStartStageTextSend("おかあちゃんタップ２回目以降", 0.02f, is_skip:true);
+			AddToStartStageTextSend("おかあちゃんタップ２回目以降", 0.02f, is_closebutton:true);
 		}
 
 	}
@@ -157,7 +157,7 @@ public class GameManager09 : BaseGameManager
 		// The open and closed fastener each have their own close-up text, chosen from which state
 		// is active now.
 		var tag = string.Format("バッグ{0}アップ", fasteners[0].activeSelf ? "閉まってる" : "開いた");
-		AddToStartStageTextSend("BaginWallet", tag, 0.02f, is_skip:true);
+		AddToStartStageTextSend("BaginWallet", tag, 0.02f, is_closebutton:true);
 		GetUpScreen.OnUpScreenName("BaginWallet", true);
 	}
 
@@ -165,7 +165,7 @@ public class GameManager09 : BaseGameManager
 	{
 		ActiveChange(fasteners[0], fasteners[1]);
 		var tag = string.Format("バッグ{0}アップ", fasteners[0].activeSelf ? "閉まってる" : "開いた");
-		AddToStartStageTextSend("BaginWallet", tag, 0.02f, is_skip:true);
+		AddToStartStageTextSend("BaginWallet", tag, 0.02f, is_closebutton:true);
 	}
 
 	public void OnWallet()
@@ -176,7 +176,7 @@ public class GameManager09 : BaseGameManager
 		inwallet.SetActive(false);
 		fasteners.ForEach(item => item.collider2D.enabled = false);
 		GetItem.OnItemGetTwoString("アイテム(財布)", "Wallet");
-		AddToStartStageTextSend("Wallet", "お財布アップ", 0.02f, is_skip:true);
+		AddToStartStageTextSend("Wallet", "お財布アップ", 0.02f, is_closebutton:true);
 		// Other close-ups are shut before the wallet close-up opens, so only one close-up is on
 		// screen.
 		GetUpScreen.SelectUpScreenClose(string.Empty);
@@ -192,7 +192,7 @@ public class GameManager09 : BaseGameManager
 			AudioController.Play("アップ");
 			Session.SetBoolean("100円を入れる", true);
 			GetItem.ItemUsed("アイテム(100円)");
-			AddToStartStageTextSend("お財布に１００円を入れる", 0.02f, is_skip:true);
+			AddToStartStageTextSend("お財布に１００円を入れる", 0.02f, is_closebutton:true);
 			GetUpScreen.AllUpScreenClose();
 			// Room objects are made tappable again after all close-ups close, so the player can
 			// head out.
@@ -202,7 +202,7 @@ public class GameManager09 : BaseGameManager
 
 	public void OnTimeTable()
 	{
-		AddToStartStageTextSend("TimeTable", "バス停アップ", 0.02f, is_skip:true);
+		AddToStartStageTextSend("TimeTable", "バス停アップ", 0.02f, is_closebutton:true);
 		GetUpScreen.OnUpScreenName("TimeTable", true);
 	}
 	#endregion
@@ -226,7 +226,7 @@ public class GameManager09 : BaseGameManager
 		else
 		{
 			AudioController.Play("アップ");
-			AddToStartStageTextSend("バスの時間不正解", 0.02f, is_skip:true);
+			AddToStartStageTextSend("バスの時間不正解", 0.02f, is_closebutton:true);
 		}
 	}
 	#endregion

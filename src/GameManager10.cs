@@ -86,7 +86,7 @@ public class GameManager10 : BaseGameManager
 	{
 		GetUpScreen.SelectUpScreenClose();
 		GetUpScreen.OnUpScreenName("Baggage", true);
-		yield return	AddToStartStageTextSend("ステージクリア", delay_char:0.02f, is_adv:true, is_skip:true);
+		yield return	AddToStartStageTextSend("ステージクリア", sendtime:0.02f, isend_uicoll:true, is_closebutton:true);
 		GetStageClear.EventStart(null);
 	}
 
@@ -96,11 +96,11 @@ public class GameManager10 : BaseGameManager
 
 		if(itembox.ItemName.Contains("インク"))
 		{
-			AddToStartStageTextSend("Ink", "朱肉アップ", 0.02f, is_skip:true);
+			AddToStartStageTextSend("Ink", "朱肉アップ", 0.02f, is_closebutton:true);
 		}
 		else if(itembox.ItemName.Contains("ハンコ"))
 		{
-			AddToStartStageTextSend("Hanko", "はんこアップ", 0.02f, is_skip:true);
+			AddToStartStageTextSend("Hanko", "はんこアップ", 0.02f, is_closebutton:true);
 		}
 	}
 
@@ -120,11 +120,11 @@ public class GameManager10 : BaseGameManager
 		if(!Session.GetBoolean("ヤマトお兄さんタップ１回目", false))
 		{
 			Session.SetBoolean("ヤマトお兄さんタップ１回目", true);
-			AddToStartStageTextSend("ヤマトお兄さんタップ１回目", 0.02f, is_skip:true);
+			AddToStartStageTextSend("ヤマトお兄さんタップ１回目", 0.02f, is_closebutton:true);
 		}
 		else
 		{
-			AddToStartStageTextSend("ヤマトお兄さんタップ２回目以降", 0.02f, is_skip:true);
+			AddToStartStageTextSend("ヤマトお兄さんタップ２回目以降", 0.02f, is_closebutton:true);
 		}
 	}
 
@@ -137,7 +137,7 @@ public class GameManager10 : BaseGameManager
 		if(!Session.GetBoolean("ヤマトお兄さんタップ１回目", false))
 		{
 			AudioController.Play("アップ");
-			AddToStartStageTextSend("フラグ前アイテム等", 0.02f, is_skip:true);
+			AddToStartStageTextSend("フラグ前アイテム等", 0.02f, is_closebutton:true);
 			return true;
 		}
 		return false;
@@ -150,7 +150,7 @@ public class GameManager10 : BaseGameManager
 		// The shelf shows the lock panel until it is solved; after that, the shelf acts normally.
 		if(!Session.GetBoolean("解錠", false))
 		{
-			AddToStartCommonTextSend("SunaoPanel", "テンキーアップ", 0.02f, is_skip:true);
+			AddToStartCommonTextSend("SunaoPanel", "テンキーアップ", 0.02f, is_closebutton:true);
 			GetUpScreen.OnUpScreenName("SunaoPanel", true);
 		}
 		else
@@ -171,7 +171,7 @@ public class GameManager10 : BaseGameManager
 
 		obj.SetActive(false);
 		GetItem.OnItemGetTwoString("アイテム(インク)", "Ink");
-		AddToStartStageTextSend("Ink", "朱肉アップ", 0.02f, is_skip:true);
+		AddToStartStageTextSend("Ink", "朱肉アップ", 0.02f, is_closebutton:true);
 		GetUpScreen.OnUpScreenName("Ink", false);
 	}
 
@@ -183,7 +183,7 @@ public class GameManager10 : BaseGameManager
 			hanko_on.SetActive(true);
 			GetUpScreen.SelectUpScreenClose();
 			GetUpScreen.OnUpScreenName("Hanko", true);
-			AddToStartStageTextSend("はんこにインク", 0.02f, is_skip:true);
+			AddToStartStageTextSend("はんこにインク", 0.02f, is_closebutton:true);
 		}
 	}
 
@@ -192,13 +192,13 @@ public class GameManager10 : BaseGameManager
 		Session.SetBoolean("ハンコゲット", true);
 		hanko.SetActive(false);
 		GetItem.OnItemGetTwoString("アイテム(ハンコ)", "Hanko");
-		AddToStartStageTextSend("Hanko", "はんこアップ", 0.02f, is_skip:true);
+		AddToStartStageTextSend("Hanko", "はんこアップ", 0.02f, is_closebutton:true);
 		GetUpScreen.OnUpScreenName("Hanko", false);
 	}
 
 	public void OnBaggage()
 	{
-		AddToStartStageTextSend("Baggage", "荷物アップ", 0.02f, is_skip:true);
+		AddToStartStageTextSend("Baggage", "荷物アップ", 0.02f, is_closebutton:true);
 		GetUpScreen.OnUpScreenName("Baggage", true);
 	}
 
@@ -218,7 +218,7 @@ public class GameManager10 : BaseGameManager
 		else 
 		{
 			AudioController.Play("アップ");
-			AddToStartStageTextSend("インクをつけずにはんこを押す", 0.02f, is_skip:true);
+			AddToStartStageTextSend("インクをつけずにはんこを押す", 0.02f, is_closebutton:true);
 		}
 	}
 	#endregion
@@ -262,12 +262,12 @@ public class GameManager10 : BaseGameManager
 			// Panels are made untappable so the digits stay at the solved values.
 			panels.ForEach(item => item.collider2D.enabled = false);
 			AudioController.Play("正解");
-			AddToStartCommonTextSend("テンキー正解", 0.02f, is_skip:true);
+			AddToStartCommonTextSend("テンキー正解", 0.02f, is_closebutton:true);
 		}
 		else
 		{
 			AudioController.Play("不正解");
-			AddToStartCommonTextSend("テンキー不正解", 0.02f, is_skip:true);
+			AddToStartCommonTextSend("テンキー不正解", 0.02f, is_closebutton:true);
 		}
 	}
 	#endregion

@@ -89,7 +89,7 @@ public class GameManager24 : BaseGameManager
 	IEnumerator IStageClear()
 	{
 		GetUpScreen.AllUpScreenClose();
-		GetTextWindow.TextWindowClose();
+		GetTextWindow.TextWindowClose(false);
 		GetUI.GetToolBar.IsToolBarInActive(ToolBar.Type.Bottom);
 		GetFade.IsLodingAnima = false;
 		// The location switch runs inside the fade callback, so it happens while the screen is

@@ -31,6 +31,9 @@ namespace UnityEngine
 		/// <summary>Where printed lines go; the console by default.</summary>
 		public static Action<string> Output = Console.WriteLine;
 
+		/// <summary>Where the developer log goes; the error stream by default.</summary>
+		public static Action<string> LogOutput = Console.Error.WriteLine;
+
 		/// <summary>Every line printed since the last Reset.</summary>
 		public static readonly List<string> Printed = new List<string>();
 
@@ -39,7 +42,9 @@ namespace UnityEngine
 
 		public static void Print(string line) { Printed.Add(line); Output(line); }
 
-		public static void Error(string line) { Errors.Add(line); Output("ERROR " + line); }
+		public static void Log(string line) { LogOutput(line); }
+
+		public static void Error(string line) { Errors.Add(line); LogOutput("ERROR " + line); }
 
 		/// <summary>Ends every object, persistent ones too, and restarts the clock: a new run of the game.</summary>
 		public static void Reset()

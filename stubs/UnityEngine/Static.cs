@@ -105,8 +105,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Engine.Print("Debug.Log: " + message); }
-		public static void LogWarning(object message) { Engine.Print("Debug.LogWarning: " + message); }
+		public static void Log(object message) { Engine.Log("Debug.Log: " + message); }
+		public static void LogWarning(object message) { Engine.Log("Debug.LogWarning: " + message); }
 		public static void LogError(object message) { Engine.Error("Debug.LogError: " + message); }
 		public static void LogException(Exception e) { Engine.Error(e.ToString()); }
 	}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// 広告のウェブビュー（脱出アイコンから開く）
+/// 広告サービスの代わり：出ているかどうかを持ち、見えるものは一行表示する。
+/// </summary>
+public static class CommonWebView
+{
+	//画像を出すかどうか
+	public static bool onimage = true;
+
+	public static bool IsShow { get; private set; }
+
+	public static void Show()
+	{
+		if (IsShow) return;
+		IsShow = true;
+		Engine.Print("[広告] ウェブビューを表示");
+	}
+
+	public static void Hide()
+	{
+		if (!IsShow) return;
+		IsShow = false;
+		Engine.Print("[広告] ウェブビューを非表示");
+	}
+
+	/// <summary>
+	/// 広告のリンク先を開く
+	/// </summary>
+	public static void OnOpenURL()
+	{
+		Engine.Print("[広告] ウェブビューのリンク先を開く");
+	}
+}
