@@ -2,19 +2,16 @@ using UnityEngine;
 
 /// <summary>
 /// タイトルに出す自社アプリのパッケージ紹介
-/// 広告ありの時、アプリを起動してから閉じるまで出す。
+/// 広告ありの時、閉じるまで出す（ステージを遊ぶとまた出る）。
 /// </summary>
 public class ActPackage : MonoBehaviour
 {
 	[SerializeField]
 	GameObject body;
 
-	//アプリを起動してから閉じたかどうか
-	static bool isclosed;
-
 	public bool EnableDisplay()
 	{
-		return AdManager.IsAd && !isclosed;
+		return AdManager.IsAd && !Session.GetBoolean("パッケージを閉じた");
 	}
 
 	public void Display()
@@ -25,7 +22,7 @@ public class ActPackage : MonoBehaviour
 
 	public void Close()
 	{
-		isclosed = true;
+		Session.SetBoolean("パッケージを閉じた", true);
 		body.SetActive(false);
 	}
 }

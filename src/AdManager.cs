@@ -1,3 +1,4 @@
+// 広告サービスの代わり（stand-in for the ad service）
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,9 +33,9 @@ public class AdManager : Singleton<AdManager>
 		DontDestroyOnLoad(gameObject);
 	}
 
-	void Show(string kind, string key)
+	void Show(string kind, string key = "")
 	{
-		Engine.Print(PublicMethod.StringBuild("[広告] ", kind, " ", key, " を表示"));
+		Engine.Print(PublicMethod.StringBuild("[広告] ", kind, key == "" ? "" : " " + key, " を表示"));
 	}
 
 	void Hide(string kind, string key)
@@ -93,12 +94,12 @@ public class AdManager : Singleton<AdManager>
 
 	public void InterstitialShow()
 	{
-		Show("インタースティシャル", string.Empty);
+		Show("インタースティシャル");
 	}
 
 	public void MoreAppShow()
 	{
-		Show("おすすめアプリ", string.Empty);
+		Show("おすすめアプリ");
 	}
 
 	/// <summary>
@@ -111,6 +112,6 @@ public class AdManager : Singleton<AdManager>
 			IsExclusion = false;
 			return;
 		}
-		Show("復帰時広告", string.Empty);
+		Show("復帰時広告");
 	}
 }

@@ -1,3 +1,4 @@
+// 広告のウェブビューの代わり（stand-in for the ad service's web view）
 using UnityEngine;
 
 /// <summary>

@@ -145,15 +145,27 @@ public static class NGUITools
 	}
 }
 
+/// <summary>A call to make: a callback, or a method of a script by name (a copy of the script's object calls its own copy).</summary>
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	readonly Callback callback;
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
+	Callback mCallback;
 
-	public EventDelegate(Callback call) { callback = call; }
+	EventDelegate() { }
 
-	public void Execute() { if (callback != null) callback(); }
+	public EventDelegate(Callback call) { mCallback = call; }
+
+	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+
+	public void Execute()
+	{
+		if (mCallback != null) mCallback();
+		else if (mTarget != null) mTarget.GetType().GetMethod(mMethodName).Invoke(mTarget, null);
+	}
 
 	public static void Execute(List<EventDelegate> list)
 	{

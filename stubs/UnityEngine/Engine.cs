@@ -25,8 +25,8 @@ namespace UnityEngine
 		internal static float levelloadtime;
 		internal static string pendingload;
 
-		/// <summary>Builds the named scene's objects; false when the host has no such scene.</summary>
-		public static Func<string, bool> SceneBuilder;
+		/// <summary>Gives what builds the named scene's objects, or null when the host has no such scene.</summary>
+		public static Func<string, Action> SceneBuilder;
 
 		/// <summary>Where printed lines go; the console by default.</summary>
 		public static Action<string> Output = Console.WriteLine;
@@ -84,10 +84,16 @@ namespace UnityEngine
 		// Scenes
 		//==============================
 
-		/// <summary>Unloads every object not kept with DontDestroyOnLoad, builds the named scene and wakes it.</summary>
+		/// <summary>Unloads every object not kept with DontDestroyOnLoad, builds the named scene and wakes it. An unknown scene is not loaded.</summary>
 		public static void LoadScene(string name)
 		{
 			pendingload = null;
+			Action build = SceneBuilder != null ? SceneBuilder(name) : null;
+			if (build == null)
+			{
+				Error("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+				return;
+			}
 			foreach (GameObject go in objects.ToList())
 			{
 				if (!go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
@@ -96,15 +102,13 @@ namespace UnityEngine
 			Application.loadedLevelName = name;
 			levelloadtime = Time.time;
 			building = new List<GameObject>();
-			bool known;
-			try { known = SceneBuilder != null && SceneBuilder(name); }
+			try { build(); }
 			finally
 			{
 				List<GameObject> built = building;
 				building = null;
 				foreach (GameObject go in built) if (go.transform.parent == null && go.activeself) Activated(go);
 			}
-			if (!known) Error("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
 		}
 
 		/// <summary>The name of the scene asked for with Application.LoadLevel and not yet built.</summary>
@@ -210,7 +214,7 @@ namespace UnityEngine
 
 		internal static void DestroyLater(Object o)
 		{
-			if (!destroyqueue.Contains(o)) destroyqueue.Add(o);
+			if (!destroyqueue.Any(x => ReferenceEquals(x, o))) destroyqueue.Add(o);
 		}
 
 		static void DestroyNow(Object o)
@@ -231,7 +235,7 @@ namespace UnityEngine
 					if (mb.awoken) Call(mb, "OnDestroy", null);
 				}
 				c.destroyed = true;
-				if (!(c is Transform)) c.gameObject.components.Remove(c);
+				if (!(c is Transform)) c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
 			}
 		}
 
@@ -350,14 +354,14 @@ namespace UnityEngine
 			float bestz = float.MaxValue;
 			foreach (GameObject go in objects)
 			{
-				if (go.destroyed || go == except || !go.activeInHierarchy) continue;
+				if (go.destroyed || ReferenceEquals(go, except) || !go.activeInHierarchy) continue;
 				foreach (Collider2D coll in go.GetComponents<Collider2D>())
 				{
 					if (!coll.enabled) continue;
 					Bounds b = coll.bounds;
 					if (!b.Contains(new Vector3(point.x, point.y, b.center.z))) continue;
 					float z = go.transform.position.z;
-					if (z < bestz || (z == bestz && go == aimed))
+					if (z < bestz || (z == bestz && ReferenceEquals(go, aimed)))
 					{
 						best = go;
 						bestz = z;

@@ -63,6 +63,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? (original as Component).gameObject;
 			var map = new Dictionary<object, object>();
 			GameObject copy = CloneTree(source, null, map);
+			copy.name = source.name + "(Clone)";
 			foreach (var pair in map.ToList())
 			{
 				if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
@@ -73,7 +74,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map)
 		{
-			var copy = new GameObject(source.name + "(Clone)");
+			var copy = new GameObject(source.name);
 			copy.tag = source.tag;
 			copy.layer = source.layer;
 			copy.activeself = source.activeself;
@@ -104,7 +105,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if (f.GetCustomAttribute<NonSerializedAttribute>() != null || f.IsInitOnly) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}

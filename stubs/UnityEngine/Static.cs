@@ -4,7 +4,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Text.Unicode;
 
 namespace UnityEngine
 {
@@ -50,7 +52,7 @@ namespace UnityEngine
 		{
 			string path = FilePath;
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-			File.WriteAllText(path, JsonSerializer.Serialize(Data));
+			File.WriteAllText(path, JsonSerializer.Serialize(Data, new JsonSerializerOptions { Encoder = JavaScriptEncoder.Create(UnicodeRanges.All) }));
 		}
 
 		public static int GetInt(string key, int defaultValue)

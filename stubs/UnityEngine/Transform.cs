@@ -31,7 +31,7 @@ namespace UnityEngine
 
 		internal void SetParentRaw(Transform value)
 		{
-			if (parentt != null) parentt.children.Remove(this);
+			if (parentt != null) parentt.children.RemoveAll(t => ReferenceEquals(t, this));
 			parentt = value;
 			if (value != null) value.children.Add(this);
 		}

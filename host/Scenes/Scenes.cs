@@ -1,0 +1,60 @@
+// The scenes the host can build, by name, and the objects built once that outlive every load
+// (the fade, the loading covers, the audio and the ad objects).
+using System;
+using UnityEngine;
+using static GameHost.Build;
+
+namespace GameHost
+{
+	public static class Scenes
+	{
+		static bool persistent;
+
+		/// <summary>A new run: the lasting objects are built again with the next scene.</summary>
+		public static void Reset() { persistent = false; }
+
+		/// <summary>What builds the named scene, or null when there is no such scene.</summary>
+		public static Action Build(string name)
+		{
+			Action scene;
+			switch (name)
+			{
+				case "Title": scene = TitleScene.Build; break;
+				case "StageSelect": scene = StageSelectScene.Build; break;
+				case "Collection": scene = CollectionScene.Build; break;
+				case "Ending": scene = EndingScene.Build; break;
+				case "Stage01": scene = Stage01Scene.Build; break;
+				default: return null;
+			}
+			return () =>
+			{
+				if (!persistent)
+				{
+					BuildPersistent();
+					persistent = true;
+				}
+				NewScene();
+				scene();
+			};
+		}
+
+		static void BuildPersistent()
+		{
+			FadeManager fade = Obj<FadeManager>("FadeManager");
+			UISprite cover = Obj<UISprite>("フェード", fade.gameObject);
+			MakeBlocker(cover.gameObject, -100f);
+			Set(fade, "cover", cover);
+			Set(fade, "nowloading", Label("NowLoading", fade.gameObject, "NOW LOADING"));
+			Set(fade, "loading", Obj("ロード中", fade.gameObject));
+			Set(fade, "boku", Obj("ぼくのアニメ", fade.gameObject));
+
+			LoadingAnimation loading = Obj<LoadingAnimation>("LoadingAnimation");
+			AnimatedAlpha cover1 = Obj<UISprite>("ロードカバー1", loading.gameObject, false).gameObject.AddComponent<AnimatedAlpha>();
+			AnimatedAlpha cover2 = Obj<UISprite>("ロードカバー2", loading.gameObject, false).gameObject.AddComponent<AnimatedAlpha>();
+			Set(loading, "objs", new[] { cover1, cover2 });
+
+			UnityEngine.Object.DontDestroyOnLoad(Obj<AudioController>("AudioController"));
+			Obj<AdManager>("AdManager");
+		}
+	}
+}
