@@ -57,7 +57,7 @@ public sealed class Play : IDisposable
 
 	public void Dispose()
 	{
-		Engine.Reset();
-		File.Delete(prefs);
+		try { Engine.Reset(); }
+		finally { File.Delete(prefs); }
 	}
 }

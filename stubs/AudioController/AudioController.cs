@@ -1,10 +1,9 @@
 // Stand-in for the audio library's controller. There is no sound device: nothing plays, but a
-// played sound answers with its clip length and the music now playing is kept.
+// played sound answers with its clip length.
 using UnityEngine;
 
 public class AudioObject
 {
-	public string audioID { get; internal set; }
 	public float clipLength { get; internal set; }
 }
 
@@ -13,25 +12,13 @@ public class AudioController : MonoBehaviour
 	/// <summary>The length every clip is taken to have, in seconds.</summary>
 	public const float ClipLength = 0.3f;
 
-	/// <summary>The music now playing, or null.</summary>
-	public static string Music { get; private set; }
+	public static AudioObject Play(string audioID) { return new AudioObject { clipLength = ClipLength }; }
 
-	public static AudioObject Play(string audioID) { return new AudioObject { audioID = audioID, clipLength = ClipLength }; }
+	public static AudioObject PlayMusic(string audioID) { return Play(audioID); }
 
-	public static AudioObject PlayMusic(string audioID)
-	{
-		Music = audioID;
-		return Play(audioID);
-	}
+	public static void StopMusic(float fadeOut) { }
 
-	public static bool StopMusic(float fadeOut)
-	{
-		bool playing = Music != null;
-		Music = null;
-		return playing;
-	}
+	public static void Stop(string audioID) { }
 
-	public static bool Stop(string audioID) { return false; }
-
-	public static bool Stop(string audioID, float fadeOutLength) { return false; }
+	public static void Stop(string audioID, float fadeOutLength) { }
 }

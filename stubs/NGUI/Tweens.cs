@@ -14,9 +14,6 @@ public abstract class UITweener : MonoBehaviour
 	float factor;
 	float direction = 1f;
 
-	/// <summary>How far along the tween is, 0 to 1.</summary>
-	public float tweenFactor { get { return factor; } }
-
 	void Start() { Update(); }
 
 	void Update()

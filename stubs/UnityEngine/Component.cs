@@ -62,10 +62,5 @@ namespace UnityEngine
 		{
 			Engine.StopCoroutines(this, c => c.methodname == methodName);
 		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this, c => true);
-		}
 	}
 }

@@ -47,8 +47,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public bool isDone { get { return task.IsCompleted; } }
 
-		public WWW(string url) : this(url, null) { }
-
 		public WWW(string url, WWWForm form)
 		{
 			this.url = url;

@@ -111,9 +111,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The name of the scene asked for with Application.LoadLevel and not yet built.</summary>
-		public static string PendingLoad { get { return pendingload; } }
-
 		//==============================
 		// Frames
 		//==============================

@@ -74,8 +74,6 @@ namespace UnityEngine
 			return Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
 		}
 
-		public static void SetString(string key, string value) { Data.strings[key] = value; Save(); }
-
 		public static bool HasKey(string key)
 		{
 			return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
@@ -110,6 +108,5 @@ namespace UnityEngine
 		public static void Log(object message) { Engine.Log("Debug.Log: " + message); }
 		public static void LogWarning(object message) { Engine.Log("Debug.LogWarning: " + message); }
 		public static void LogError(object message) { Engine.Error("Debug.LogError: " + message); }
-		public static void LogException(Exception e) { Engine.Error(e.ToString()); }
 	}
 }

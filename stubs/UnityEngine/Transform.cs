@@ -48,8 +48,6 @@ namespace UnityEngine
 			set { localRotation = parentt == null ? value : Quaternion.Euler(value.eulerAngles - parentt.rotation.eulerAngles); }
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		public Transform GetChild(int index) { return children[index]; }
 
 		public void Rotate(Vector3 axis, float angle)
