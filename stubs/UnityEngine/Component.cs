@@ -20,7 +20,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool isenabled = true;
+		[SerializeField] bool isenabled = true;
 
 		public bool enabled
 		{
