@@ -8,9 +8,6 @@ using UnityEngine;
 /// </summary>
 public static class ScreenShot
 {
-	//最後に撮った画像
-	static Texture2D last;
-
 	/// <summary>
 	/// 長い辺をsizeにした大きさの画像
 	/// </summary>
@@ -21,14 +18,10 @@ public static class ScreenShot
 	}
 
 	/// <summary>
-	/// 共有用の画像を用意する（まだ撮っていなければ今の画面）
+	/// 共有用の画像を用意する（今の画面を共有する時に撮るので、フレームの終わりを待つだけ）
 	/// </summary>
 	public static IEnumerator IDLShareImg()
 	{
-		if (last == null)
-		{
-			last = Capture(Mathf.CeilToInt(Mathf.Max(Screen.width, Screen.height)));
-		}
 		yield return null;
 	}
 
@@ -38,7 +31,6 @@ public static class ScreenShot
 	public static IEnumerator ITakeScreenShot(Action onTaken, int size)
 	{
 		yield return null;
-		last = Capture(size);
 		onTaken();
 	}
 
@@ -47,7 +39,6 @@ public static class ScreenShot
 	/// </summary>
 	public static Texture LoadScreenShot(int size)
 	{
-		if (last == null) last = Capture(size);
 		return Capture(size);
 	}
 }
