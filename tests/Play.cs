@@ -43,6 +43,15 @@ public sealed class Play : IDisposable
 		foreach (string name in names) Tap(name);
 	}
 
+	/// <summary>Reads the text shown to its last line and closes it; returns its last line.</summary>
+	public string Read()
+	{
+		while (Shown("次の行")) Tap("次の行");
+		string last = Text;
+		Tap("テキストを閉じる");
+		return last;
+	}
+
 	public List<string> Tappable { get { return Game.TappableNames(); } }
 
 	public string Scene { get { return Application.loadedLevelName; } }

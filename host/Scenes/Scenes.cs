@@ -24,6 +24,30 @@ namespace GameHost
 				case "Collection": scene = CollectionScene.Build; break;
 				case "Ending": scene = EndingScene.Build; break;
 				case "Stage01": scene = Stage01Scene.Build; break;
+				case "Stage02": scene = Stage02Scene.Build; break;
+				case "Stage03": scene = Stage03Scene.Build; break;
+				case "Stage04": scene = Stage04Scene.Build; break;
+				case "Stage05": scene = Stage05Scene.Build; break;
+				case "Stage06": scene = Stage06Scene.Build; break;
+				case "Stage07": scene = Stage07Scene.Build; break;
+				case "Stage08": scene = Stage08Scene.Build; break;
+				case "Stage09": scene = Stage09Scene.Build; break;
+				case "Stage10": scene = Stage10Scene.Build; break;
+				case "Stage11": scene = Stage11Scene.Build; break;
+				case "Stage12": scene = Stage12Scene.Build; break;
+				case "Stage13": scene = Stage13Scene.Build; break;
+				case "Stage14": scene = Stage14Scene.Build; break;
+				case "Stage15": scene = Stage15Scene.Build; break;
+				case "Stage16": scene = Stage16Scene.Build; break;
+				case "Stage17": scene = Stage17Scene.Build; break;
+				case "Stage18": scene = Stage18Scene.Build; break;
+				case "Stage19": scene = Stage19Scene.Build; break;
+				case "Stage20": scene = Stage20Scene.Build; break;
+				case "Stage21": scene = Stage21Scene.Build; break;
+				case "Stage22": scene = Stage22Scene.Build; break;
+				case "Stage23": scene = Stage23Scene.Build; break;
+				case "Stage24": scene = Stage24Scene.Build; break;
+				case "Stage25": scene = Stage25Scene.Build; break;
 				default: return null;
 			}
 			return () =>

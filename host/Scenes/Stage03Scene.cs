@@ -1,0 +1,15 @@
+// Stage03: the shared stage parts; the stage's own parts are not built yet.
+using UnityEngine;
+using static GameHost.Build;
+
+namespace GameHost
+{
+	public static class Stage03Scene
+	{
+		public static void Build()
+		{
+			StageScene scene = StageScene.Build<GameManager03>();
+			scene.Finish();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Stage05: the shared stage parts; the stage's own parts are not built yet.
+using UnityEngine;
+using static GameHost.Build;
+
+namespace GameHost
+{
+	public static class Stage05Scene
+	{
+		public static void Build()
+		{
+			StageScene scene = StageScene.Build<GameManager05>();
+			scene.Finish();
+		}
+	}
+}

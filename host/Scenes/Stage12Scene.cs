@@ -1,0 +1,15 @@
+// Stage12: the shared stage parts; the stage's own parts are not built yet.
+using UnityEngine;
+using static GameHost.Build;
+
+namespace GameHost
+{
+	public static class Stage12Scene
+	{
+		public static void Build()
+		{
+			StageScene scene = StageScene.Build<GameManager12>();
+			scene.Finish();
+		}
+	}
+}

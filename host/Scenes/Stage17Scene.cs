@@ -1,0 +1,15 @@
+// Stage17: the shared stage parts; the stage's own parts are not built yet.
+using UnityEngine;
+using static GameHost.Build;
+
+namespace GameHost
+{
+	public static class Stage17Scene
+	{
+		public static void Build()
+		{
+			StageScene scene = StageScene.Build<GameManager17>();
+			scene.Finish();
+		}
+	}
+}
