@@ -49,6 +49,10 @@ public class FadeManager : Singleton<FadeManager>
 		nowloading.SetActive(false);
 		loading.SetActive(false);
 		boku.SetActive(false);
+
+		//起動時：レビューのURLが無ければ設定の値にする
+		if (GameDataExtension.Data == null) GameDataExtension.LoadSetting();
+		if (!PlayerPrefs.HasKey("reviewurl")) PlayerPrefs.SetString("reviewurl", GameDataExtension.Data.ReviewURL);
 	}
 
 	/// <summary>

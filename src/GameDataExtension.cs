@@ -18,6 +18,9 @@ public static class GameDataExtension
 		//サーバーのURL
 		public string BaseURL = string.Empty;
 
+		//レビューのURL（PlayerPrefsのreviewurlが無い時に使う）
+		public string ReviewURL = string.Empty;
+
 		//共通のテキスト
 		[XmlIgnore]
 		public TextData CommonText { get; set; }

@@ -5,9 +5,6 @@ public class Review : MonoBehaviour {
 
   string url;
 
-  /// <summary>
-  /// An unset key gives an empty string, and OnReview then opens that empty URL.
-  /// </summary>
   void Start() {
     url = PlayerPrefs.GetString ("reviewurl");
   }

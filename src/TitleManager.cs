@@ -355,7 +355,6 @@ public class TitleManager : MonoBehaviour
     //レビューURLへ飛ぶ
     public void OnReview()
     {
-        // The URL comes from PlayerPrefs. With no stored value, GetString returns an empty string.
         Application.OpenURL(PlayerPrefs.GetString("reviewurl"));
     }
 

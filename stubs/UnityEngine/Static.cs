@@ -69,6 +69,8 @@ namespace UnityEngine
 
 		public static string GetString(string key) { return GetString(key, ""); }
 
+		public static void SetString(string key, string value) { Data.strings[key] = value; Save(); }
+
 		public static string GetString(string key, string defaultValue)
 		{
 			return Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
