@@ -136,6 +136,8 @@ namespace GameHost
 			sb.AppendLine();
 			if (TextWindow.Instance != null && TextWindow.Instance.IsActive) sb.Append("text: ").AppendLine(TextWindow.Instance.TextLabel);
 			if (UpScreenGroup.Instance != null && UpScreenGroup.Instance.IsUpScreen) sb.Append("close-up: ").AppendLine(UpScreenGroup.Instance.NowUpScreenName);
+			BlueBird bird = UnityEngine.Object.FindObjectsOfType<BlueBird>().FirstOrDefault();
+			if (bird != null && bird.GetComponent<Renderer>().enabled) sb.Append("bird: ").AppendLine(bird.transform.parent.name);
 			if (ItemManager.Instance != null)
 			{
 				IEnumerable<string> items = UnityEngine.Object.FindObjectsOfType<ItemBox>().Where(b => !b.IsEmpty)

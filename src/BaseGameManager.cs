@@ -155,6 +155,9 @@ public class BaseGameManager : Singleton<BaseGameManager>
 		//初期化処理
 		yield return this.StartCoroutine(this.Init());
 
+		//青い鳥をステージの背景に置く
+		this.transform.GetComponentInChildren<BlueBird>().Init();
+
 		//シーンとＵＩのセット
 		this.GetUI.Init();
 

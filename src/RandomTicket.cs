@@ -119,8 +119,9 @@ public class RandomTicket : MonoBehaviour {
 	public void OnFlyer() {
 		// prev_id must be valid, so OnFlyer must follow at least one TicketChoose.
 		tickets [prev_id].SetActive (false);
+		string tapped = upobj_name;
 		TicketMoreAppearance ();
-		if (manager != null) { manager.OnFlyer(upobj_name); }
+		if (manager != null) { manager.OnFlyer(tapped); }
 	}
 
 	//広告紙いらないよ

@@ -6,9 +6,9 @@ using Xunit;
 /// <summary>The parts every stage shares, played in Stage01 after its start text.</summary>
 public class StageTests
 {
-	static Play Started(Dictionary<string, int> ints = null)
+	static Play Started(Dictionary<string, int> ints = null, int seed = 1)
 	{
-		var play = new Play("Stage01", ints);
+		var play = new Play("Stage01", ints, null, seed);
 		play.Taps("チュートリアル開始", "説明の次へ", "説明の次へ", "説明の次へ", "テキストを閉じる");
 		return play;
 	}
@@ -115,12 +115,12 @@ public class StageTests
 			Go(play, m => m.OnLotteryShop());
 			Assert.False(Play.Shown("下段"));
 			play.Taps("ガラガラ", "テキストを閉じる", "LotteryStart");
-			Assert.Equal("ヨクルトが出る（1行目）", play.Text);
-			Assert.Equal("PrizeYogurt", UpScreenGroup.Instance.NowUpScreenName);
+			Assert.Equal("ティッシュが出る（1行目）", play.Text);
+			Assert.Equal("PrizeTissue", UpScreenGroup.Instance.NowUpScreenName);
 			play.Tap("テキストを閉じる");
 
 			Assert.Equal(0, Play.Pref("抽選券"));
-			Assert.Equal(1, Play.Pref("コレクション_ヨクルト"));
+			Assert.Equal(1, Play.Pref("コレクション_ティッシュ"));
 			Assert.Equal(1, Play.Pref("コレクション追加"));
 			Assert.True(Play.Shown("メニューNEW"));
 			Assert.True(Play.Shown("コレクション追加マーク"));
@@ -135,7 +135,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void TheFirstFlyerIsATicketAndWithTenTicketsTheyAreAdsWhoseOfferOpensAnAd()
+	public void TheFirstFlyerIsATicketAndATappedOneKeepsItsKindWhenTheNextIsAnAdWhoseOfferOpensAnAd()
 	{
 		using (var play = Started())
 		{
@@ -146,12 +146,16 @@ public class StageTests
 			Assert.Equal(1, Play.Pref("抽選券"));
 			Assert.Equal(1, Play.Pref("初抽選券"));
 		}
-		using (var play = Started(new Dictionary<string, int> { { "抽選券", 10 }, { "初抽選券", 1 } }))
+		//始めに出たのは福引券、拾うと（10枚あるので）広告が出る
+		using (var play = Started(new Dictionary<string, int> { { "抽選券", 10 }, { "初抽選券", 1 }, { "ticket_appp", 100 } }, 3))
 		{
 			Go(play, m => m.OnLotteryShop());
-			play.Tap(play.Tappable.First(n => n.StartsWith("チラシ")));
+			play.Tap("チラシ2");
+			Assert.Equal("落ちてるチラシ福引（1行目）", play.Text);
+			Assert.Equal(11, Play.Pref("抽選券"));
+			play.Taps("テキストを閉じる", "アップを閉じる", "チラシ1");
 			Assert.Equal("落ちてるチラシ広告（1行目）", play.Text);
-			Assert.Equal(10, Play.Pref("抽選券"));
+			Assert.Equal(11, Play.Pref("抽選券"));
 			play.Taps("テキストを閉じる", "広告チラシ", "はい");
 			Assert.Contains("[広告] レクタングル 福引レクタングル を表示", Engine.Printed);
 			Assert.False(UpScreenGroup.Instance.IsUpScreen);
@@ -159,6 +163,19 @@ public class StageTests
 			play.Tap("広告を閉じる");
 			Assert.Contains("[広告] レクタングル 福引レクタングル を非表示", Engine.Printed);
 			Assert.True(Play.Shown("上段"));
+		}
+	}
+
+	[Fact]
+	public void TheBlueBirdShowsOnTheRoomAfterItsDelayAndGoesAfterItsRun()
+	{
+		using (var play = Started())
+		{
+			Assert.DoesNotContain("bird:", play.Game.View());
+			play.Game.Command("wait 7.5");
+			Assert.Contains("bird: 居間の背景", play.Game.View());
+			play.Game.Command("wait 3");
+			Assert.DoesNotContain("bird:", play.Game.View());
 		}
 	}
 

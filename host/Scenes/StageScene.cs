@@ -200,6 +200,13 @@ namespace GameHost
 
 			Obj<BackGroundEffect>("BackGroundEffect", root);
 
+			//青い鳥（しばらくすると背景に出てくる）
+			BlueBird bird = Obj<BlueBird>("青い鳥", root);
+			Add<SpriteRenderer>(bird.gameObject);
+			Set(bird, "anima", Add<Animator>(bird.gameObject));
+			Set(bird, "kirakira", Obj<ParticleSystem>("キラキラ", bird.gameObject));
+			Add<BirdClip>(bird.gameObject);
+
 			//チラシと広告チラシ
 			RandomTicket ticket = Obj<RandomTicket>("RandomTicket", root);
 			Set(ticket, "goods", Prizes.Select((name, i) => Fields("name", name, "upobj_name", PrizeUps[i], "prob", 20f)));
@@ -229,6 +236,26 @@ namespace GameHost
 			TweenWindow window = Obj<TweenWindow>("TweenWindow", root);
 			Set(window, "tweenpos", windowtween);
 			Set(window, "points", new[] { open, open + new Vector3(0, 10, 0) });
+		}
+
+		/// <summary>
+		/// The blue bird's run, which the engine's animation would play: its end event fires three seconds
+		/// after the run starts. Nothing waits for it, so the bird is seen until then.
+		/// </summary>
+		public class BirdClip : MonoBehaviour
+		{
+			float end = -1;
+
+			void Update()
+			{
+				if (GetComponent<Animator>().CurrentState?.EndsWith("方向アニメーション") != true) return;
+				if (end < 0) end = Time.time + 3f;
+				else if (Time.time >= end)
+				{
+					end = -1;
+					GetComponent<BlueBird>().CompletedDestroy();
+				}
+			}
 		}
 
 		//==============================
