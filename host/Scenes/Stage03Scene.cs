@@ -1,4 +1,6 @@
-// Stage03: the shared stage parts; the stage's own parts are not built yet.
+// Stage03: the chair from the kitchen placed in the living room, the cloth taken from up high, and
+// the three dirt spots wiped (three drags each) to clear the stage.
+using System;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -9,7 +11,41 @@ namespace GameHost
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager03>();
+			GameManager03 manager = (GameManager03)scene.Manager;
+
+			//台所の椅子と、居間の椅子を置く場所
+			scene.Thing("台所", "椅子", manager.OnChair);
+			scene.Thing("居間", "居間の椅子", null, false);
+			scene.Thing("居間", "居間の椅子を置く場所", o => manager.OnChairSet());
+
+			//居間の汚れ（タップで台詞、ドラッグで拭く）
+			for (int i = 1; i <= 3; i++)
+			{
+				string name = "ゴミ" + i;
+				GameObject dust = scene.Thing("居間", name, o => manager.OnDustPointText());
+				Add<SpriteRenderer>(dust);
+				Drags drags = Add<Drags>(dust);
+				drags.ondragstart = () => manager.OnDustDragStart(name);
+				drags.ondragend = manager.OnDustDragRelease;
+			}
+
+			//高いところの雑巾は常に描かれる（アップ画面のDustClothより先に見つかるように前に置く）
+			GameObject high = Obj("高いところ", scene.UpScreen.gameObject);
+			Button("DustCloth", high, ZStage, manager.OnDustCloth);
+			Obj("DecoDustCloth", scene.Up("DustCloth"));
+			scene.Up("Chair");
 			scene.Finish();
+		}
+
+		/// <summary>What NGUI's event trigger calls on a press, on each move of a drag and when the drag ends.</summary>
+		public class Drags : MonoBehaviour
+		{
+			public Action onpress, ondragstart, ondrag, ondragend;
+
+			void OnPress(bool pressed) { if (pressed && onpress != null) onpress(); }
+			void OnDragStart() { if (ondragstart != null) ondragstart(); }
+			void OnDrag(Vector2 delta) { if (ondrag != null) ondrag(); }
+			void OnDragEnd() { if (ondragend != null) ondragend(); }
 		}
 	}
 }
