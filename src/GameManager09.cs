@@ -210,9 +210,9 @@ public class GameManager09 : BaseGameManager
 	#region 解答 OK ボタン処理
 	public void OnAnswerOK()
 	{
-		// Full-width 1, 3 and colon are turned into ASCII first so that full-width input matches
+		// Full-width 1, 3, 0 and colon are turned into ASCII first so that full-width input matches
 		// the ASCII answers.
-		var give = ui_input.value.Replace("１", "1").Replace("３", "3").Replace("：", ":");
+		var give = ui_input.value.Replace("１", "1").Replace("３", "3").Replace("０", "0").Replace("：", ":");
 		// Several spellings of the same time are accepted. The match is a containment test, so
 		// extra text around an answer still passes.
 		if(give.MultipleContains("13時10分", "13:10", "十三時十分", "1310", "一時十分", "110", "1:10"))

@@ -19,7 +19,7 @@ public class Stage09Tests
 			play.Game.Type("TimeTableInput", "12:00");
 			play.Tap("AnswerOK");
 			Assert.Equal("バスの時間不正解（1行目）", play.Read());
-			play.Game.Type("TimeTableInput", "13:10");
+			play.Game.Type("TimeTableInput", "１３：１０");
 			play.Tap("AnswerOK");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
