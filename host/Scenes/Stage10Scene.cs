@@ -1,4 +1,6 @@
-// Stage10: the shared stage parts; the stage's own parts are not built yet.
+// Stage10: the delivery man at the entrance waits for a stamp. The TV shelf's three-panel lock
+// (6-5-3) opens it, the stamp inside is inked on the pad in the kitchen and pressed on the parcel.
+using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -9,6 +11,34 @@ namespace GameHost
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager10>();
+			GameManager10 m = (GameManager10)scene.Manager;
+
+			//テレビの下の棚は閉じて始まり、開くとはんこが見える
+			scene.Room("居間").transform.Cast<Transform>().First(t => t.name == "テレビの下の棚").GetComponent<SpriteRenderer>().enabled = false;
+			Set(m, "hanko", scene.Thing("居間", "はんこ", o => m.OnHanko(), false));
+			scene.Thing("台所", "朱肉", m.OnInk);
+			scene.Thing("玄関", "配達のお兄さん", o => m.OnYamato());
+			scene.Thing("玄関", "荷物", o => m.OnBaggage());
+
+			//棚の鍵（パネル3枚と決定）
+			GameObject panel = scene.Up("SunaoPanel");
+			System.Action[] taps = { m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3 };
+			for (int i = 0; i < taps.Length; i++)
+				Add<UISprite>(scene.UpThing(panel, "LockPanel" + (i + 1), taps[i])).spriteName = "st10_key_n_base_1";
+			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", panel);
+			Set(deco, "decos", new[] { "不正解ランプ", "正解ランプ" }.Select(n =>
+			{
+				UISprite lamp = Obj<UISprite>(n, deco.gameObject);
+				lamp.spriteName = n + "_off";
+				return lamp;
+			}));
+			scene.UpThing(panel, "決定", m.OnAnswerOK);
+
+			GameObject baggage = scene.Up("Baggage");
+			scene.UpThing(baggage, "伝票", m.OnUpBaggage);
+			Obj("BaggageHanko", baggage, false);
+			scene.UpThing(scene.Up("Ink"), "インク", m.OnUpInk);
+			Obj("HankoOn", scene.Up("Hanko"), false);
 			scene.Finish();
 		}
 	}
