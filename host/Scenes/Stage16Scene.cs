@@ -1,6 +1,9 @@
-// Stage16: the shared stage parts; the stage's own parts are not built yet.
+// Stage16: three dials (9, 2, 1) unlock the kitchen shelf, which holds the key to the shelf under
+// the TV, which holds the ball of yarn that clears the stage.
+using System;
 using UnityEngine;
 using static GameHost.Build;
+using static GameHost.Stage14Scene;
 
 namespace GameHost
 {
@@ -9,6 +12,27 @@ namespace GameHost
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager16>();
+			GameManager16 m = (GameManager16)scene.Manager;
+
+			//棚は閉じた絵から（SpriteRendererが見えていれば開いている）
+			Child(scene.Room("居間"), "テレビの下の棚").GetComponent<SpriteRenderer>().enabled = false;
+			Child(scene.Room("台所"), "台所の棚").GetComponent<SpriteRenderer>().enabled = false;
+			Set(m, "yarn", scene.Thing("居間", "毛糸玉", o => m.OnYarn(), false));
+			Set(m, "keyhole", Obj("鍵穴", scene.Room("居間")));
+			Set(m, "key", scene.Thing("台所", "鍵", o => m.OnKey(), false));
+			scene.Thing("居間", "メモ", m.OnMemo);
+
+			//台所の棚の鍵：３つのダイヤル
+			GameObject panel = scene.Up("LockPanel");
+			Action[] dials = { m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3 };
+			for (int i = 0; i < dials.Length; i++)
+			{
+				scene.UpThing(panel, "LockPanel" + (i + 1), dials[i]).AddComponent<UISprite>().spriteName = "st16_tenkey_1";
+			}
+			Answer(scene, panel, m.OnAnswerOK);
+			scene.Up("Memo");
+			scene.Up("Key");
+			scene.Up("Yarn");
 			scene.Finish();
 		}
 	}
