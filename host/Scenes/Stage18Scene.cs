@@ -1,4 +1,6 @@
-// Stage18: the shared stage parts; the stage's own parts are not built yet.
+// Stage18: a three-picture lock on the living-room wardrobe (押入れ); inside it lie the knit and
+// the wool, and taking both brings out the blanket in the mother's room and clears the stage.
+using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -9,7 +11,36 @@ namespace GameHost
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager18>();
+			GameManager18 m = (GameManager18)scene.Manager;
+			Obj("KerotanKnit", UpScreenGroup.GetUpObject("Kerotan"), false);
+
+			//押入れの中のニットと毛糸玉（同じ名前のアップ画面より先に見つかる）
+			GameObject armoire = UpScreenGroup.GetUpObject("Armoire");
+			scene.UpThing(armoire, "Knit", m.OnKnit);
+			scene.UpThing(armoire, "Wool", m.OnWool);
+			scene.Up("Knit");
+			scene.Up("Wool");
+
+			//絵合わせの鍵
+			GameObject panel = scene.Up("LockPanel");
+			scene.UpThing(panel, "LockPanel1", m.OnLockPanel1).AddComponent<UISprite>();
+			scene.UpThing(panel, "LockPanel2", m.OnLockPanel2).AddComponent<UISprite>();
+			scene.UpThing(panel, "LockPanel3", m.OnLockPanel3).AddComponent<UISprite>();
+			scene.UpThing(panel, "決定", m.OnAnswerOK);
+			Deco(panel);
 			scene.Finish();
+		}
+
+		/// <summary>The marks that light on an answer: index 0 when wrong, 1 when right.</summary>
+		public static void Deco(GameObject panel)
+		{
+			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", panel);
+			Set(deco, "decos", new[] { "バツ_off", "マル_off" }.Select(name =>
+			{
+				UISprite sprite = Obj<UISprite>(name, deco.gameObject);
+				sprite.spriteName = name;
+				return sprite;
+			}));
 		}
 	}
 }

@@ -1,0 +1,35 @@
+using Xunit;
+
+public class Stage18Tests
+{
+	[Fact]
+	public void ThePictureLockOpensTheWardrobeAndTheKnitAndWoolBringTheBlanket()
+	{
+		using (var play = new Play("Stage18"))
+		{
+			play.Read();
+			play.Tap("押入れ");
+			play.Read();
+			play.Tap("決定");
+			Assert.Equal("テンキー不正解（1行目）", play.Read());
+			play.Taps("LockPanel1", "LockPanel1", "LockPanel2", "LockPanel2", "LockPanel2", "LockPanel3", "決定");
+			Assert.Equal("テンキー正解（1行目）", play.Read());
+			play.Taps("アップを閉じる", "押入れ");
+			play.Read();
+
+			play.Tap("Knit");
+			Assert.Equal("ニットアップ（1行目）", play.Read());
+			play.Tap("アップを閉じる");
+			play.Read();
+			play.Tap("Wool");
+			Assert.Equal("毛糸玉アップ（1行目）", play.Read());
+			Assert.Equal("自宅のおかあちゃんの部屋", StageGroup.Instance.Location);
+			Assert.True(Play.Find("ブランケット").activeSelf);
+			Assert.Equal("ステージクリア（1行目）", play.Read());
+
+			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
+			Assert.Equal(1, Play.Pref("ステージ18_クリア"));
+			Assert.Equal(1, Play.Pref("ステージ19_解放"));
+		}
+	}
+}
