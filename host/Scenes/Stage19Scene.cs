@@ -1,4 +1,5 @@
-// Stage19: the shared stage parts; the stage's own parts are not built yet.
+// Stage19: a word lock on the kitchen shelf (the memo in my room hints at it); the packing tape
+// inside mends the cracked wall of my room and clears the stage.
 using UnityEngine;
 using static GameHost.Build;
 
@@ -9,7 +10,26 @@ namespace GameHost
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager19>();
+			GameManager19 m = (GameManager19)scene.Manager;
+			scene.Thing("ぼくの部屋1", "メモ", o => m.OnMemo());
+			scene.Thing("ぼくの部屋1", "ひび割れた壁", o => m.OnWallCrack());
+			//棚の中のガムテープと、壁に貼ったガムテープ
+			Set(m, "tapes", new[]
+			{
+				scene.Thing("台所", "ガムテープ", o => m.OnPackingTape(), false),
+				Obj("壁のガムテープ", scene.Room("ぼくの部屋1"), false),
+			});
+			scene.Up("Memo");
+			scene.Up("PackingTape");
+
+			//文字を入れる鍵
+			GameObject panel = scene.Up("LockPanel");
+			Tappable(Obj("LockPanelInput", panel), panel.transform.position.z - 0.005f).AddComponent<UIInput>();
+			scene.UpThing(panel, "決定", m.OnAnswerOK);
+			Stage18Scene.Deco(panel);
 			scene.Finish();
+			//棚は閉じている
+			StageGroup.GetStageObject("台所の棚").GetComponent<SpriteRenderer>().enabled = false;
 		}
 	}
 }
