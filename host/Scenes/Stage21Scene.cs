@@ -1,4 +1,5 @@
-// Stage21: the shared stage parts; the stage's own parts are not built yet.
+// Stage21: the greengrocer hands over a wrapped box; its wrapping is a memo with the number of the
+// box's five-dial lock, and the tofu inside, given to the mother, clears the stage.
 using UnityEngine;
 using static GameHost.Build;
 
@@ -9,6 +10,26 @@ namespace GameHost
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager21>();
+			GameManager21 m = (GameManager21)scene.Manager;
+			scene.UpThing(scene.Up("PackingBox"), "包まれた箱", m.OnPackingBox);
+			scene.Up("Memo");
+			scene.Up("Tofu");
+
+			//豆腐の入った箱（開いた箱の中に豆腐）
+			GameObject box = scene.Up("LockBox");
+			scene.UpThing(box, "LockBoxClose", m.OnLockBox);
+			GameObject open = Obj("LockBoxOpen", box, false);
+			Button("豆腐", open, box.transform.position.z - 0.005f, m.OnTofu);
+
+			//五つのダイヤルの鍵
+			GameObject panel = scene.Up("LockPanel");
+			scene.UpThing(panel, "LockPanel1", m.OnLockPanel1).AddComponent<UISprite>();
+			scene.UpThing(panel, "LockPanel2", m.OnLockPanel2).AddComponent<UISprite>();
+			scene.UpThing(panel, "LockPanel3", m.OnLockPanel3).AddComponent<UISprite>();
+			scene.UpThing(panel, "LockPanel4", m.OnLockPanel4).AddComponent<UISprite>();
+			scene.UpThing(panel, "LockPanel5", m.OnLockPanel5).AddComponent<UISprite>();
+			scene.UpThing(panel, "決定", m.OnAnswerOK);
+			Stage18Scene.Deco(panel);
 			scene.Finish();
 		}
 	}
