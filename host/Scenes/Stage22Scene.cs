@@ -1,4 +1,7 @@
-// Stage22: the shared stage parts; the stage's own parts are not built yet.
+// Stage22: the word lock on the wardrobe (its hint in the picture book), the camera and the film
+// inside, the film put into the camera, and the camera handed to mother for a photo to clear the
+// stage.
+using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -9,6 +12,35 @@ namespace GameHost
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager22>();
+			GameManager22 m = (GameManager22)scene.Manager;
+
+			//絵本（しかけのページに答え）
+			scene.Thing("ぼくの部屋1", "絵本", o => m.OnBook());
+			GameObject book = scene.Up("Book");
+			scene.UpThing(book, "BookClose", m.OnBookOpen);
+			scene.UpThing(book, "BookOpen", m.OnBookOpen, false);
+
+			//押入れの鍵（言葉を入れる）
+			GameObject lockpanel = scene.Up("LockPanel");
+			float z = lockpanel.transform.position.z - 0.005f;
+			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", lockpanel);
+			UISprite wrong = Obj<UISprite>("バツ", deco.gameObject), right = Obj<UISprite>("マル", deco.gameObject);
+			wrong.spriteName = "バツ_off";
+			right.spriteName = "マル_off";
+			Set(deco, "decos", new[] { wrong, right });
+			Tappable(Obj<UIInput>("LockPanelInput", lockpanel).gameObject, z);
+			scene.UpThing(lockpanel, "OK", m.OnAnswerOK);
+
+			//押入れの中のカメラとフィルム
+			GameObject armoire = scene.UpScreen.transform.Cast<Transform>().First(t => t.name == "Armoire").gameObject;
+			GameObject camera = null;
+			camera = scene.UpThing(armoire, "カメラ", () => m.OnCamera(camera));
+			scene.UpThing(armoire, "InFilm", m.OnFilm);
+
+			scene.Up("Camera");
+			//カメラかフィルムを選んでフィルムをタップするとカメラに入る
+			scene.UpThing(scene.Up("Film"), "フィルム", m.ItemSynthesis);
+			scene.Up("Picture");
 			scene.Finish();
 		}
 	}
