@@ -14,8 +14,7 @@ namespace GameHost
 			StageScene scene = StageScene.Build<GameManager23>();
 			GameManager23 m = (GameManager23)scene.Manager;
 
-			GameObject key = null;
-			key = scene.Thing("玄関", "鍵", o => m.OnKey(key));
+			scene.Thing("玄関", "鍵", o => m.OnKey(o));
 			//棚の開いた絵は閉じた状態で始まり、開くと写真立てが見える
 			scene.Room("台所").transform.Cast<Transform>().First(t => t.name == "台所の棚").GetComponent<SpriteRenderer>().enabled = false;
 			Set(m, "picture_stand", scene.Thing("台所", "写真立て", o => m.OnPictureStand(), false));
