@@ -1,4 +1,6 @@
-// Stage25: the shared stage parts; the stage's own parts are not built yet.
+// Stage25: cooking an omelette at home. The egg held from the start, the sugar from the kitchen
+// shelf and the bowl go together in the bowl's close-up, the mixture into the frying pan, and the
+// stage's own result pages lead to the Ending scene.
 using UnityEngine;
 using static GameHost.Build;
 
@@ -9,7 +11,30 @@ namespace GameHost
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager25>();
+			GameManager25 m = (GameManager25)scene.Manager;
+
+			//台所の棚の砂糖、ボウル、フライパン
+			Set(m, "sugar", scene.Thing("台所", "砂糖", o => m.OnSugar(), false));
+			scene.Thing("台所", "ボウル", m.OnBowl);
+			scene.Thing("台所", "フライパン", o => m.OnFryingpan());
+
+			//アップ画面（ボウルの中の砂糖が、砂糖のアップ画面より先に見つかる）
+			GameObject bowl = scene.Up("Bowl");
+			scene.UpThing(bowl, "ボウルの中", m.OnUpBowl);
+			foreach (string part in new[] { "Symbol", "Sugar", "Egg1", "BowlParts2", "BowlParts3" }) Obj(part, bowl, false);
+			Obj("BowlParts1", bowl);
+			GameObject pan = scene.Up("Fryingpan");
+			scene.UpThing(pan, "フライパンの上", m.OnUpFryingpan);
+			Obj("Omelet1", pan, false);
+			Obj("Omelet2", pan, false);
+			scene.Up("Sugar");
+			scene.Up("Egg");
+			scene.Up("Omelet");
 			scene.Finish();
+
+			//棚は閉じている
+			StageGroup.GetStageObject("台所の棚").GetComponent<SpriteRenderer>().enabled = false;
+			Set(m, "result", Stage24Scene.Pages(scene.UI, "リザルト", 3, m.OnPageNext, m.PageTweenFinish, m.ResultEnd));
 		}
 	}
 }
