@@ -222,7 +222,7 @@ public class GameManager25 : BaseGameManager
 		//卵をタップしていたら
 		if (itembox.ItemName.Contains("卵"))
 		{
-			AddToStartStageTextSend("Key", "卵アップ");
+			AddToStartStageTextSend("Egg", "卵アップ");
 		}
 		else if (itembox.ItemName.Contains("ボウル"))
 		{
