@@ -1,7 +1,19 @@
+using UnityEngine;
+
 /// <summary>
-/// クリップボード（この端末にはOSのクリップボードが無いので中身を持つだけ）
+/// クリップボード（この端末にはOSのクリップボードが無いので中身を持ち、コピーしたら一行表示する）
 /// </summary>
 public static class ClipBoardHelper
 {
-	public static string ClipBoard { get; set; }
+	static string clipboard;
+
+	public static string ClipBoard
+	{
+		get { return clipboard; }
+		set
+		{
+			clipboard = value;
+			Engine.Print("[クリップボード] " + value);
+		}
+	}
 }

@@ -12,6 +12,9 @@ public static class CommonWebView
 
 	public static bool IsShow { get; private set; }
 
+	//リンクを開く前の確認（リンクをタップした時に出す）
+	static ActAdConfirmation confirmation;
+
 	public static void Show()
 	{
 		if (IsShow) return;
@@ -27,10 +30,21 @@ public static class CommonWebView
 	}
 
 	/// <summary>
-	/// 広告のリンク先を開く
+	/// 広告のリンクをタップした：開く前に確認を出す
+	/// </summary>
+	public static void OnLink(ActAdConfirmation dialog)
+	{
+		confirmation = dialog;
+		confirmation.IsActive = true;
+		confirmation.Init();
+	}
+
+	/// <summary>
+	/// 広告のリンク先を開く（開いたら確認を閉じる）
 	/// </summary>
 	public static void OnOpenURL()
 	{
 		Engine.Print("[広告] ウェブビューのリンク先を開く");
+		if (confirmation != null) confirmation.IsActive = false;
 	}
 }

@@ -96,8 +96,8 @@ public class Share : MonoBehaviour {
       }
       // The sprite rect keeps the screen's aspect with the longer side scaled to Size. For
       // example, at Size 580 on a 1080x1920 screen the width is 580/1920*1080 = 326, giving
-      // 326x580. The texture has to be at least that large.
-      Texture2D t = (Texture2D)ScreenShot.LoadScreenShot (480);
+      // 326x580. The texture is loaded at the same Size, so it is that large.
+      Texture2D t = (Texture2D)ScreenShot.LoadScreenShot (screenshot.Size);
       // 取得したTextureのサイズに合わせてspriteを生成する
       int width = (int)((float)screenshot.Size / Mathf.Max (Screen.width, Screen.height) * Screen.width);
       Sprite s = Sprite.Create (t, new Rect (0, 0, width, screenshot.Size), Vector2.zero, 100f);

@@ -29,6 +29,10 @@ public class Stage05Tests
 			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
 			Assert.Equal(1, Play.Pref("ステージ5_クリア"));
 			Assert.Equal(1, Play.Pref("ステージ6_解放"));
+
+			//5ステージごとに漫画をはさんで次のステージへ
+			play.Taps("クリアボタン", "次のステージへ", "漫画1");
+			Assert.Equal("Stage06", play.Scene);
 		}
 	}
 }

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -227,6 +230,94 @@ public class StageTests
 			play.Taps("クリアボタン", "もう一度");
 			Assert.Equal("Stage01", play.Scene);
 			Assert.Contains("チュートリアル開始", play.Tappable);
+		}
+	}
+
+	[Fact]
+	public void TheClearScreenOpensReviewReportStampAndAppsLogsToTheServerAndHomeGoesToTitle()
+	{
+		//サーバーの代わりに、この端末の空いているポートで送られたものを受け取る
+		var socket = new TcpListener(IPAddress.Loopback, 0);
+		socket.Start();
+		string url = "http://localhost:" + ((IPEndPoint)socket.LocalEndpoint).Port + "/";
+		socket.Stop();
+		var server = new HttpListener();
+		server.Prefixes.Add(url);
+		server.Start();
+		var posts = new List<string>();
+		System.Threading.Tasks.Task.Run(() =>
+		{
+			while (server.IsListening)
+			{
+				HttpListenerContext c = server.GetContext();
+				lock (posts) posts.Add(c.Request.Url.AbsolutePath + "?" + new StreamReader(c.Request.InputStream).ReadToEnd());
+				c.Response.Close();
+			}
+		});
+		using (var play = Started())
+		{
+			GameDataExtension.Data.BaseURL = url;
+			try
+			{
+				play.Taps("右", "右", "テキストを閉じる", "右", "テキストを閉じる", "窓", "テキストを閉じる", "クリアボタン");
+				play.Taps("レビューする", "不具合を報告", "LINEスタンプを見る", "ほかのアプリ");
+				Assert.Contains("OpenURL: http://localhost:8080/review", Engine.Printed);
+				Assert.Contains(Engine.Printed, line => line.StartsWith("OpenURL: mailto:bugreport@mail.example"));
+				Assert.Contains(Engine.Printed, line => line.StartsWith("OpenURL: " + url + "webview/linestamp/linestamp.php?aid="));
+				Assert.Contains("[広告] おすすめアプリ を表示", Engine.Printed);
+				lock (posts) Assert.Equal(new[] { "/log.php?os=android&clearstage=1", "/log.php?os=android&linestore=1" }, posts);
+
+				play.Tap("ホーム");
+				Assert.Equal("Title", play.Scene);
+				Assert.Single(Engine.Find("AudioController"));
+			}
+			finally
+			{
+				server.Stop();
+				GameDataExtension.LoadSetting();
+			}
+		}
+	}
+
+	[Fact]
+	public void TheMenuTakesAScreenshotWithAFlashAndTheSnsPanelCopiesToTheClipboard()
+	{
+		using (var play = Started())
+		{
+			play.Taps("メニュー", "スクリーンショット");
+			Assert.Contains("スクショを閉じる", play.Tappable);
+			Sprite shot = Play.Find("撮った画像").GetComponent<UI2DSprite>().sprite2D;
+			Assert.Equal(new[] { shot.texture.width, shot.texture.height }, new[] { (int)shot.rect.width, (int)shot.rect.height });
+			Assert.Contains("[広告] バナー 上段バナー を非表示", Engine.Printed);
+			play.Tap("スクショを閉じる");
+			Assert.Equal("[広告] バナー 上段バナー を表示", Engine.Printed.Last(line => line.Contains("上段バナー")));
+			Assert.DoesNotContain("SNSで共有", play.Tappable);
+
+			//メニューを開くたびに自社PRとSNSのボタンが入れ替わる
+			play.Taps("メニューを閉じる", "メニュー", "SNSで共有", "クリップボードにコピー");
+			Assert.Equal("テスト1", ClipBoardHelper.ClipBoard);
+			Assert.DoesNotContain("メニューを閉じる", play.Tappable);
+			play.Tap("シェアを閉じる");
+			Assert.Contains("メニューを閉じる", play.Tappable);
+		}
+	}
+
+	[Fact]
+	public void TheAdLinkAsksFirstNoClosesTheIconAndYesOpensItAndTheAskingGoes()
+	{
+		using (var play = new Play("Stage06"))
+		{
+			play.Read();
+			play.Taps("右", "右", "玄関のドア", "脱出アイコン", "テキストを閉じる", "広告のリンク", "開かない");
+			Assert.Contains("[広告] ウェブビューを非表示", Engine.Printed);
+			Assert.False(UpScreenGroup.Instance.IsUpScreen);
+			Assert.DoesNotContain("広告のリンク", play.Tappable);
+
+			play.Taps("脱出アイコン", "テキストを閉じる", "広告のリンク", "リンクを開く");
+			Assert.Contains("[広告] ウェブビューのリンク先を開く", Engine.Printed);
+			Assert.False(Play.Shown("広告の確認"));
+			play.Taps("広告のリンク", "開かない");
+			Assert.False(UpScreenGroup.Instance.IsUpScreen);
 		}
 	}
 

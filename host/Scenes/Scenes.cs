@@ -77,7 +77,7 @@ namespace GameHost
 			AnimatedAlpha cover2 = Obj<UISprite>("ロードカバー2", loading.gameObject, false).gameObject.AddComponent<AnimatedAlpha>();
 			Set(loading, "objs", new[] { cover1, cover2 });
 
-			UnityEngine.Object.DontDestroyOnLoad(Obj<AudioController>("AudioController"));
+			Add<DontDestroyObj>(Obj<AudioController>("AudioController").gameObject);
 			Obj<AdManager>("AdManager");
 		}
 	}

@@ -175,6 +175,7 @@ namespace GameHost
 			Up("Maguro");
 			Up("LotteryPoster");
 			Up("EscapeIcon");
+			BuildAdWebView();
 			UpThing(Up("LotteryMachine"), "LotteryStart", m.OnLotteryStart, false);
 			Up("LotteryTicket");
 			Up("AdPoster");
@@ -182,6 +183,25 @@ namespace GameHost
 			//抽選玉はアップ画面をまたいで出る
 			UISprite ball = Obj<UISprite>("LotteryBall", UpScreen.gameObject, false);
 			ball.transform.position = new Vector3(0, 0, ZUp - 0.5f);
+		}
+
+		/// <summary>The ad web view's link, shown while the web view is, and the confirmation it opens.</summary>
+		void BuildAdWebView()
+		{
+			ActAdConfirmation confirmation = Obj<ActAdConfirmation>("広告の確認", UI, false);
+			MakeBlocker(confirmation.gameObject, ZPrompt - 0.2f);
+			Set(confirmation, "bg", Obj<UI2DSprite>("確認の背景", confirmation.gameObject));
+			Button("リンクを開く", confirmation.gameObject, ZPrompt - 0.3f, confirmation.OnYes);
+			Button("開かない", confirmation.gameObject, ZPrompt - 0.3f, confirmation.OnClose);
+			Add<AdWebView>(UI).link = Button("広告のリンク", UI, ZPrompt + 0.2f, () => CommonWebView.OnLink(confirmation), false);
+		}
+
+		/// <summary>The ad web view, which the ad service draws over the game: its link can be tapped while it shows.</summary>
+		public class AdWebView : MonoBehaviour
+		{
+			public GameObject link;
+
+			void Update() { link.SetActive(CommonWebView.IsShow); }
 		}
 
 		//==============================
@@ -326,6 +346,7 @@ namespace GameHost
 			Set(share, "screenshot", Fields("obj", shot, "screenshot", Obj<UI2DSprite>("撮った画像", shot)));
 			GameObject sharepanel = Obj("シェア画面", share.gameObject, false);
 			Button("シェアを閉じる", sharepanel, ZShare - 0.1f, share.OnClose);
+			Button("クリップボードにコピー", sharepanel, ZShare - 0.1f, share.OnClipBoardCopy);
 			Set(share, "shareobj", Fields("shareobj", sharepanel));
 		}
 
@@ -403,7 +424,8 @@ namespace GameHost
 			Button("LINEスタンプを見る", joint, ZClear - 0.1f, clear.OnLineStamp);
 			Button("ほかのアプリ", joint, ZClear - 0.1f, clear.OnMoreApp);
 			Button("シェアする", joint, ZClear - 0.1f, clear.OnShare);
-			Set(clear, "snspr", new[] { Button("ホーム", joint, ZClear - 0.1f, clear.OnHome, false), Obj("自社PR", joint, false) });
+			Button("ホーム", joint, ZClear - 0.1f, clear.OnHome);
+			Set(clear, "snspr", new[] { Obj("クリアの自社PR1", joint, false), Obj("クリアの自社PR2", joint, false) });
 			Set(clear, "snsicons", new[] { Button("クリアのSNS", joint, ZClear - 0.1f, clear.OnShare, false) });
 
 			GameObject comic = Blocker("漫画", clear.gameObject, ZClear - 0.2f, false);
