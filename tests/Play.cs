@@ -52,6 +52,14 @@ public sealed class Play : IDisposable
 		return last;
 	}
 
+	/// <summary>The clear screen shows, the stage is cleared and the next one opened.</summary>
+	public void AssertCleared(int stage)
+	{
+		Assert.Equal(new[] { "クリアボタン" }, Tappable);
+		Assert.Equal(1, Pref("ステージ" + stage + "_クリア"));
+		Assert.Equal(1, Pref("ステージ" + (stage + 1) + "_解放"));
+	}
+
 	public List<string> Tappable { get { return Game.TappableNames(); } }
 
 	public string Scene { get { return Application.loadedLevelName; } }

@@ -20,9 +20,7 @@ public class Stage02Tests
 			play.Taps("WaterJugClose", "アップを閉じる", "コップ");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 			Assert.True(Play.Shown("水の入ったコップ"));
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ2_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ3_解放"));
+			play.AssertCleared(2);
 		}
 	}
 }

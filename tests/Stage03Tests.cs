@@ -23,9 +23,7 @@ public class Stage03Tests
 			foreach (string dust in new[] { "ゴミ1", "ゴミ2", "ゴミ3" })
 				for (int i = 0; i < 3; i++) play.Game.Drag(dust, dust);
 			Assert.Equal("ステージクリア（1行目）", play.Read());
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ3_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ4_解放"));
+			play.AssertCleared(3);
 		}
 	}
 }

@@ -24,9 +24,7 @@ public class Stage04Tests
 			play.Taps("アップを閉じる", "アイテム欄1", "テレビ");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 			Assert.True(Play.Shown("テレビの映像"));
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ4_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ5_解放"));
+			play.AssertCleared(4);
 		}
 	}
 }

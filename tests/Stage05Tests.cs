@@ -26,9 +26,7 @@ public class Stage05Tests
 			play.Tap("FlowerOld");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 			Assert.True(Play.Shown("咲いた花"));
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ5_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ6_解放"));
+			play.AssertCleared(5);
 
 			//5ステージごとに漫画をはさんで次のステージへ
 			play.Taps("クリアボタン", "次のステージへ", "漫画1");

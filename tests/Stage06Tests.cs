@@ -25,9 +25,7 @@ public class Stage06Tests
 			play.Taps("アイテム欄1", "魚屋さん");
 			Assert.Equal("ステージクリア（2行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ6_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ7_解放"));
+			play.AssertCleared(6);
 		}
 	}
 }

@@ -19,9 +19,7 @@ public class Stage07Tests
 			play.Taps("アップを閉じる", "アイテム欄1", "テキストを閉じる", "InFish");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ7_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ8_解放"));
+			play.AssertCleared(7);
 		}
 	}
 }

@@ -19,9 +19,7 @@ public class Stage08Tests
 			for (int i = 0; i < 7; i++) play.Tap("PrintButton3");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ8_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ9_解放"));
+			play.AssertCleared(8);
 		}
 	}
 }

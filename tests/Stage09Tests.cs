@@ -23,9 +23,7 @@ public class Stage09Tests
 			play.Tap("AnswerOK");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ9_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ10_解放"));
+			play.AssertCleared(9);
 		}
 	}
 }

@@ -24,9 +24,7 @@ public class Stage10Tests
 			play.Taps("アップを閉じる", "右", "荷物", "テキストを閉じる", "伝票");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ10_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ11_解放"));
+			play.AssertCleared(10);
 		}
 	}
 }

@@ -20,9 +20,7 @@ public class Stage11Tests
 			play.Taps("アップを閉じる", "薬箱の錠");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ11_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ12_解放"));
+			play.AssertCleared(11);
 		}
 	}
 }

@@ -17,9 +17,7 @@ public class Stage12Tests
 			play.Taps("アイテム欄3", "MedicineBag2", "MedicineBag3");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ12_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ13_解放"));
+			play.AssertCleared(12);
 		}
 	}
 }

@@ -19,9 +19,7 @@ public class Stage13Tests
 			play.Game.Drag("InGreenBlock", "GreenPoint");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ13_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ14_解放"));
+			play.AssertCleared(13);
 		}
 	}
 }

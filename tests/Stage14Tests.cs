@@ -26,9 +26,7 @@ public class Stage14Tests
 
 			play.Taps("左", "左", "ケロちゃん", "テキストを閉じる", "アイテム欄1", "ケロちゃんの首");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ14_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ15_解放"));
+			play.AssertCleared(14);
 		}
 	}
 }

@@ -21,9 +21,7 @@ public class Stage15Tests
 
 			play.Tap("棒");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ15_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ16_解放"));
+			play.AssertCleared(15);
 		}
 	}
 }

@@ -21,9 +21,7 @@ public class Stage16Tests
 			Assert.Equal("鍵アップ（1行目）", play.Read());
 			play.Taps("アップを閉じる", "左", "アイテム欄1", "テレビの下の棚", "毛糸玉");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ16_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ17_解放"));
+			play.AssertCleared(16);
 		}
 	}
 }

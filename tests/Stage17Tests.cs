@@ -19,9 +19,7 @@ public class Stage17Tests
 			play.Taps("アップを閉じる", "薬屋の引き出し", "薬屋の引き出し", "次の行");
 			Assert.True(Play.Shown("ヨクルト"));
 			Assert.Equal("ステージクリア（2行目）", play.Read());
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ17_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ18_解放"));
+			play.AssertCleared(17);
 		}
 	}
 }

@@ -27,9 +27,7 @@ public class Stage18Tests
 			Assert.True(Play.Find("ブランケット").activeSelf);
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ18_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ19_解放"));
+			play.AssertCleared(18);
 		}
 	}
 }

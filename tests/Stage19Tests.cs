@@ -25,9 +25,7 @@ public class Stage19Tests
 			Assert.True(Play.Shown("壁のガムテープ"));
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ19_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ20_解放"));
+			play.AssertCleared(19);
 		}
 	}
 }

@@ -23,9 +23,7 @@ public class Stage20Tests
 
 			play.Taps("アップを閉じる", "右", "アイテム欄1", "おかあちゃん");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ20_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ21_解放"));
+			play.AssertCleared(20);
 		}
 	}
 }

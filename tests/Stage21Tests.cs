@@ -33,9 +33,7 @@ public class Stage21Tests
 			Assert.StartsWith("お母ちゃんタップ共通", play.Read());
 			play.Taps("アイテム欄1", "おかあちゃん");
 			Assert.Equal("ステージクリア（1行目）", play.Read());
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ21_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ22_解放"));
+			play.AssertCleared(21);
 		}
 	}
 }

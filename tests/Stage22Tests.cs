@@ -34,9 +34,7 @@ public class Stage22Tests
 			Assert.Equal("Picture", UpScreenGroup.Instance.NowUpScreenName);
 			Assert.Equal("写真アップ（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ22_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ23_解放"));
+			play.AssertCleared(22);
 		}
 	}
 }

@@ -27,9 +27,7 @@ public class Stage23Tests
 			Assert.Equal("PhotinStand", UpScreenGroup.Instance.NowUpScreenName);
 			Assert.Equal("ステージクリア（1行目）", play.Read());
 
-			Assert.Equal(new[] { "クリアボタン" }, play.Tappable);
-			Assert.Equal(1, Play.Pref("ステージ23_クリア"));
-			Assert.Equal(1, Play.Pref("ステージ24_解放"));
+			play.AssertCleared(23);
 		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stage03: the chair from the kitchen placed in the living room, the cloth taken from up high, and
 // the three dirt spots wiped (three drags each) to clear the stage.
-using System;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -24,7 +23,7 @@ namespace GameHost
 				string name = "ゴミ" + i;
 				GameObject dust = scene.Thing("居間", name, o => manager.OnDustPointText());
 				Add<SpriteRenderer>(dust);
-				Drags drags = Add<Drags>(dust);
+				StageScene.Drags drags = Add<StageScene.Drags>(dust);
 				drags.ondragstart = () => manager.OnDustDragStart(name);
 				drags.ondragend = manager.OnDustDragRelease;
 			}
@@ -35,17 +34,6 @@ namespace GameHost
 			Obj("DecoDustCloth", scene.Up("DustCloth"));
 			scene.Up("Chair");
 			scene.Finish();
-		}
-
-		/// <summary>What NGUI's event trigger calls on a press, on each move of a drag and when the drag ends.</summary>
-		public class Drags : MonoBehaviour
-		{
-			public Action onpress, ondragstart, ondrag, ondragend;
-
-			void OnPress(bool pressed) { if (pressed && onpress != null) onpress(); }
-			void OnDragStart() { if (ondragstart != null) ondragstart(); }
-			void OnDrag(Vector2 delta) { if (ondrag != null) ondrag(); }
-			void OnDragEnd() { if (ondragend != null) ondragend(); }
 		}
 	}
 }

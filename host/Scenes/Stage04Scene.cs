@@ -19,7 +19,7 @@ namespace GameHost
 			Set(manager, "remocon", scene.Thing("居間", "リモコン", o => manager.OnRemoteController(), false));
 			scene.Thing("居間", "ゴミ箱", manager.OnDustBox);
 			//棚の扉は閉まっている（開いた扉の絵は消えている）
-			living.transform.Cast<Transform>().First(t => t.name == "テレビの下の棚").GetComponent<SpriteRenderer>().enabled = false;
+			scene.Shut("居間", "テレビの下の棚");
 
 			//テレビの下の棚の鍵（線が4本ずつの3枚のパネルと決定ボタン）
 			GameObject lockup = scene.Up("TVDownShelfLock");

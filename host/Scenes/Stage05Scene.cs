@@ -22,7 +22,7 @@ namespace GameHost
 			GameObject up = scene.Up("Globe");
 			GameObject globe = Tappable(Obj("GlobeBody", up), up.transform.position.z - 0.005f);
 			Obj("地球", globe);
-			Stage03Scene.Drags drags = Add<Stage03Scene.Drags>(globe);
+			StageScene.Drags drags = Add<StageScene.Drags>(globe);
 			drags.onpress = manager.OnDragGlobeBody;
 			drags.ondrag = manager.OnDragGlobeBodyStart;
 			drags.ondragend = manager.OnDragGlobeBodyEnd;
@@ -32,11 +32,7 @@ namespace GameHost
 			float z = box.transform.position.z - 0.005f;
 			UIInput input = Add<UIInput>(Tappable(Obj("WateringBoxInput", Obj("WateringBoxClose", box)), z));
 			input.onSubmit.Add(new EventDelegate(manager.OnBoxAnswerOK));
-			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", box);
-			UISprite wrong = Obj<UISprite>("バツ", deco.gameObject), right = Obj<UISprite>("マル", deco.gameObject);
-			wrong.spriteName = "batsu_off";
-			right.spriteName = "maru_off";
-			Set(deco, "decos", new[] { wrong, right });
+			StageScene.Deco(box);
 			Button("ItemWateringCan", Obj("WateringBoxOpen", box, false), z, manager.OnWateringCan);
 
 			//じょうろのアップ（中の水）と花のアップ

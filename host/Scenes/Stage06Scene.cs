@@ -2,7 +2,6 @@
 // posted, his strawberries go to the chemist for a candy, and the candy to the fishmonger clears
 // the stage. The shopkeepers and the post box are the shared ones; this adds the post's slot and
 // the close-ups the texts open.
-using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -15,7 +14,7 @@ namespace GameHost
 			StageScene scene = StageScene.Build<GameManager06>();
 			GameManager06 manager = (GameManager06)scene.Manager;
 			//ポストのアップの投函口
-			GameObject post = scene.UpScreen.transform.Cast<Transform>().First(t => t.name == "Post").gameObject;
+			GameObject post = UpScreenGroup.GetUpObject("Post");
 			scene.UpThing(post, "投函口", manager.OnUpPost);
 			foreach (string up in new[] { "Letter", "Strawberry", "Candy", "FishBox" }) scene.Up(up);
 			scene.Finish();

@@ -26,11 +26,7 @@ namespace GameHost
 			string[] colors = { "Red", "Blue", "Black" };
 			for (int i = 0; i < colors.Length; i++) Label("数字", scene.UpThing(panel, "Panel" + colors[i], taps[i]), "0");
 			scene.UpThing(panel, "OK", manager.OnUpFishBoxPanelOK);
-			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", panel);
-			UISprite wrong = Obj<UISprite>("不正解の飾り", deco.gameObject), right = Obj<UISprite>("正解の飾り", deco.gameObject);
-			wrong.spriteName = "st7_deco_wrong_off";
-			right.spriteName = "st7_deco_right_off";
-			Set(deco, "decos", new[] { wrong, right });
+			StageScene.Deco(panel);
 
 			scene.Up("Fish");
 			scene.Finish();

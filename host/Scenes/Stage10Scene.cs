@@ -1,6 +1,5 @@
 // Stage10: the delivery man at the entrance waits for a stamp. The TV shelf's three-panel lock
 // (6-5-3) opens it, the stamp inside is inked on the pad in the kitchen and pressed on the parcel.
-using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -14,7 +13,7 @@ namespace GameHost
 			GameManager10 m = (GameManager10)scene.Manager;
 
 			//テレビの下の棚は閉じて始まり、開くとはんこが見える
-			scene.Room("居間").transform.Cast<Transform>().First(t => t.name == "テレビの下の棚").GetComponent<SpriteRenderer>().enabled = false;
+			scene.Shut("居間", "テレビの下の棚");
 			Set(m, "hanko", scene.Thing("居間", "はんこ", o => m.OnHanko(), false));
 			scene.Thing("台所", "朱肉", m.OnInk);
 			scene.Thing("玄関", "配達のお兄さん", o => m.OnYamato());
@@ -25,13 +24,7 @@ namespace GameHost
 			System.Action[] taps = { m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3 };
 			for (int i = 0; i < taps.Length; i++)
 				Add<UISprite>(scene.UpThing(panel, "LockPanel" + (i + 1), taps[i])).spriteName = "st10_key_n_base_1";
-			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", panel);
-			Set(deco, "decos", new[] { "不正解ランプ", "正解ランプ" }.Select(n =>
-			{
-				UISprite lamp = Obj<UISprite>(n, deco.gameObject);
-				lamp.spriteName = n + "_off";
-				return lamp;
-			}));
+			StageScene.Deco(panel);
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
 
 			GameObject baggage = scene.Up("Baggage");

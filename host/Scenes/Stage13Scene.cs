@@ -8,14 +8,6 @@ namespace GameHost
 {
 	public static class Stage13Scene
 	{
-		/// <summary>A press, a move and a let-go on a block reach the handlers wired to them.</summary>
-		class BlockDrag : MonoBehaviour
-		{
-			public Action press, drag, release;
-			void OnPress(bool down) { (down ? press : release)(); }
-			void OnDrag(Vector2 delta) { drag(); }
-		}
-
 		public static void Build()
 		{
 			StageScene scene = StageScene.Build<GameManager13>();
@@ -38,10 +30,10 @@ namespace GameHost
 				Place(Obj(colours[i] + "Point", box), x, 150, 0.002f);
 				GameObject block = Obj<UI2DSprite>("In" + colours[i] + "Block", box, false).gameObject;
 				Place(block, x, -150, 0.004f);
-				BlockDrag handler = Add<BlockDrag>(block);
-				handler.press = presses[i];
-				handler.drag = m.OnBlockDragStart;
-				handler.release = m.OnBlockRelease;
+				StageScene.Drags handler = Add<StageScene.Drags>(block);
+				handler.onpress = presses[i];
+				handler.ondrag = m.OnBlockDragStart;
+				handler.ondragend = m.OnBlockRelease;
 			}
 			foreach (string colour in colours) scene.Up(colour + "Block");
 			scene.Finish();

@@ -3,7 +3,6 @@
 // Also the small helpers that stages 15–17 share: a part of a close-up, a named child, a lock's
 // answer lamps with its OK button.
 using System;
-using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -19,7 +18,7 @@ namespace GameHost
 			//ぼくのマフラー
 			scene.Thing("ぼくの部屋1", "ぼくのマフラー", m.OnBokuMuffler);
 			scene.UpThing(scene.Up("BokuMuffler"), "マフラーを巻く", m.OnUpBokuMuffler);
-			scene.UpThing(Child(scene.UpScreen.gameObject, "Kerotan"), "ケロちゃんの首", m.OnUpKerotan);
+			scene.UpThing(UpScreenGroup.GetUpObject("Kerotan"), "ケロちゃんの首", m.OnUpKerotan);
 
 			//魚屋さんの箱と、マフラー入りの箱（開いた箱にカエルマフラー）
 			scene.Up("FishBox");
@@ -43,20 +42,10 @@ namespace GameHost
 			return part;
 		}
 
-		/// <summary>The direct child of that name (a shared room object or close-up).</summary>
-		public static GameObject Child(GameObject parent, string name)
-		{
-			return parent.transform.Cast<Transform>().First(t => t.name == name).gameObject;
-		}
-
 		/// <summary>A lock's answer lamps (DecoAnswer: index 1 lights when right) and its OK button.</summary>
 		public static void Answer(StageScene scene, GameObject up, Action ok)
 		{
-			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", up);
-			UISprite ng = Obj<UISprite>("不正解ランプ", deco.gameObject), good = Obj<UISprite>("正解ランプ", deco.gameObject);
-			ng.spriteName = "answer_ng_off";
-			good.spriteName = "answer_ok_off";
-			Set(deco, "decos", new[] { ng, good });
+			StageScene.Deco(up);
 			scene.UpThing(up, "決定", ok);
 		}
 	}

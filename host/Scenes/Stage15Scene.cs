@@ -17,7 +17,7 @@ namespace GameHost
 			scene.Thing("居間", "メモ", m.OnMemo);
 			scene.Up("Memo");
 			//押入れの中の箱（アップ画面「StickBox」より先に見つかるように押入れのアップに置く）
-			scene.UpThing(Child(scene.UpScreen.gameObject, "Armoire"), "StickBox", m.OnStickBox, false);
+			scene.UpThing(UpScreenGroup.GetUpObject("Armoire"), "StickBox", m.OnStickBox, false);
 
 			//箱：閉じている間は６枚のパネル、開くと中に棒
 			GameObject box = scene.Up("StickBox");

@@ -15,8 +15,8 @@ namespace GameHost
 			GameManager16 m = (GameManager16)scene.Manager;
 
 			//棚は閉じた絵から（SpriteRendererが見えていれば開いている）
-			Child(scene.Room("居間"), "テレビの下の棚").GetComponent<SpriteRenderer>().enabled = false;
-			Child(scene.Room("台所"), "台所の棚").GetComponent<SpriteRenderer>().enabled = false;
+			scene.Shut("居間", "テレビの下の棚");
+			scene.Shut("台所", "台所の棚");
 			Set(m, "yarn", scene.Thing("居間", "毛糸玉", o => m.OnYarn(), false));
 			Set(m, "keyhole", Obj("鍵穴", scene.Room("居間")));
 			Set(m, "key", scene.Thing("台所", "鍵", o => m.OnKey(), false));

@@ -15,10 +15,10 @@ namespace GameHost
 			GameManager17 m = (GameManager17)scene.Manager;
 
 			//引き出しは閉じた絵から（SpriteRendererが見えていれば開いている）
-			Child(scene.Room("薬屋さん"), "薬屋の引き出し").GetComponent<SpriteRenderer>().enabled = false;
+			scene.Shut("薬屋さん", "薬屋の引き出し");
 			Set(m, "ui_yokuruto", Obj("ヨクルト", scene.UI, false));
 			//ケロちゃんのニット（アップ画面「KerotanKnit」より先に見つかるようにケロちゃんのアップに置く）
-			scene.UpThing(Child(scene.UpScreen.gameObject, "Kerotan"), "KerotanKnit", m.OnUpKerotan, false);
+			scene.UpThing(UpScreenGroup.GetUpObject("Kerotan"), "KerotanKnit", m.OnUpKerotan, false);
 			scene.Up("KerotanKnit");
 
 			//引き出しの鍵：３つの文字（タップで次の文字）

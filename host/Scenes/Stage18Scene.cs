@@ -1,6 +1,5 @@
 // Stage18: a three-picture lock on the living-room wardrobe (押入れ); inside it lie the knit and
 // the wool, and taking both brings out the blanket in the mother's room and clears the stage.
-using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -27,20 +26,8 @@ namespace GameHost
 			scene.UpThing(panel, "LockPanel2", m.OnLockPanel2).AddComponent<UISprite>();
 			scene.UpThing(panel, "LockPanel3", m.OnLockPanel3).AddComponent<UISprite>();
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
-			Deco(panel);
+			StageScene.Deco(panel);
 			scene.Finish();
-		}
-
-		/// <summary>The marks that light on an answer: index 0 when wrong, 1 when right.</summary>
-		public static void Deco(GameObject panel)
-		{
-			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", panel);
-			Set(deco, "decos", new[] { "バツ_off", "マル_off" }.Select(name =>
-			{
-				UISprite sprite = Obj<UISprite>(name, deco.gameObject);
-				sprite.spriteName = name;
-				return sprite;
-			}));
 		}
 	}
 }

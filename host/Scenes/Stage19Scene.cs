@@ -26,10 +26,10 @@ namespace GameHost
 			GameObject panel = scene.Up("LockPanel");
 			Tappable(Obj("LockPanelInput", panel), panel.transform.position.z - 0.005f).AddComponent<UIInput>();
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
-			Stage18Scene.Deco(panel);
-			scene.Finish();
+			StageScene.Deco(panel);
 			//棚は閉じている
-			StageGroup.GetStageObject("台所の棚").GetComponent<SpriteRenderer>().enabled = false;
+			scene.Shut("台所", "台所の棚");
+			scene.Finish();
 		}
 	}
 }

@@ -29,7 +29,7 @@ namespace GameHost
 			scene.UpThing(panel, "LockPanel4", m.OnLockPanel4).AddComponent<UISprite>();
 			scene.UpThing(panel, "LockPanel5", m.OnLockPanel5).AddComponent<UISprite>();
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
-			Stage18Scene.Deco(panel);
+			StageScene.Deco(panel);
 			scene.Finish();
 		}
 	}

@@ -1,7 +1,6 @@
 // Stage22: the word lock on the wardrobe (its hint in the picture book), the camera and the film
 // inside, the film put into the camera, and the camera handed to mother for a photo to clear the
 // stage.
-using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -23,16 +22,12 @@ namespace GameHost
 			//押入れの鍵（言葉を入れる）
 			GameObject lockpanel = scene.Up("LockPanel");
 			float z = lockpanel.transform.position.z - 0.005f;
-			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", lockpanel);
-			UISprite wrong = Obj<UISprite>("バツ", deco.gameObject), right = Obj<UISprite>("マル", deco.gameObject);
-			wrong.spriteName = "バツ_off";
-			right.spriteName = "マル_off";
-			Set(deco, "decos", new[] { wrong, right });
+			StageScene.Deco(lockpanel);
 			Tappable(Obj<UIInput>("LockPanelInput", lockpanel).gameObject, z);
 			scene.UpThing(lockpanel, "OK", m.OnAnswerOK);
 
 			//押入れの中のカメラとフィルム
-			GameObject armoire = scene.UpScreen.transform.Cast<Transform>().First(t => t.name == "Armoire").gameObject;
+			GameObject armoire = UpScreenGroup.GetUpObject("Armoire");
 			GameObject camera = null;
 			camera = scene.UpThing(armoire, "カメラ", () => m.OnCamera(camera));
 			scene.UpThing(armoire, "InFilm", m.OnFilm);

@@ -1,7 +1,6 @@
 // Stage23: the greengrocer's apple that leaves a toothpick, the key by the entrance, the kitchen
 // shelf's keyhole cleared with the toothpick and opened with the key, and the photo put into the
 // picture stand found inside to clear the stage.
-using System.Linq;
 using UnityEngine;
 using static GameHost.Build;
 
@@ -16,7 +15,7 @@ namespace GameHost
 
 			scene.Thing("玄関", "鍵", o => m.OnKey(o));
 			//棚の開いた絵は閉じた状態で始まり、開くと写真立てが見える
-			scene.Room("台所").transform.Cast<Transform>().First(t => t.name == "台所の棚").GetComponent<SpriteRenderer>().enabled = false;
+			scene.Shut("台所", "台所の棚");
 			Set(m, "picture_stand", scene.Thing("台所", "写真立て", o => m.OnPictureStand(), false));
 			Set(m, "window_food", Obj("ウィンドウのフード", scene.UI, false));
 

@@ -28,9 +28,7 @@ namespace GameHost
 			Obj("KeyOpen", lockkey, false);
 			scene.UpThing(lockkey, "テンキー", m.OnLockPanel);
 			GameObject panel = scene.Up("LockPanel");
-			UISprite[] decos = { Obj<UISprite>("不正解ランプ", panel), Obj<UISprite>("正解ランプ", panel) };
-			foreach (UISprite deco in decos) deco.spriteName = "ランプ_off";
-			Set(Obj<DecoAnswer>("DecoAnswer", panel), "decos", decos);
+			StageScene.Deco(panel);
 			Tappable(Obj<UIInput>("LockPanelInput", panel).gameObject, panel.transform.position.z - 0.005f);
 			scene.UpThing(panel, "OK", m.OnAnswerOK);
 			scene.Up("Egg");

@@ -30,10 +30,9 @@ namespace GameHost
 			scene.Up("Sugar");
 			scene.Up("Egg");
 			scene.Up("Omelet");
-			scene.Finish();
-
 			//棚は閉じている
-			StageGroup.GetStageObject("台所の棚").GetComponent<SpriteRenderer>().enabled = false;
+			scene.Shut("台所", "台所の棚");
+			scene.Finish();
 			Set(m, "result", Stage24Scene.Pages(scene.UI, "リザルト", 3, m.OnPageNext, m.PageTweenFinish, m.ResultEnd));
 		}
 	}

@@ -51,6 +51,35 @@ namespace GameHost
 			return Button(name, up, up.transform.position.z - 0.005f, onClick, active);
 		}
 
+		/// <summary>A shared piece of furniture that starts shut: its opened picture is off.</summary>
+		public void Shut(string room, string name)
+		{
+			rooms[room].transform.Cast<Transform>().First(t => t.name == name).GetComponent<SpriteRenderer>().enabled = false;
+		}
+
+		/// <summary>A lock's answer marks: DecoAnswer lights the first when the answer is wrong, the second when right.</summary>
+		public static void Deco(GameObject parent)
+		{
+			DecoAnswer deco = Obj<DecoAnswer>("DecoAnswer", parent);
+			Set(deco, "decos", new[] { "バツ_off", "マル_off" }.Select(name =>
+			{
+				UISprite sprite = Obj<UISprite>(name, deco.gameObject);
+				sprite.spriteName = name;
+				return sprite;
+			}));
+		}
+
+		/// <summary>What NGUI's event trigger calls on a press, on each move of a drag and when the drag ends.</summary>
+		public class Drags : MonoBehaviour
+		{
+			public Action onpress, ondragstart, ondrag, ondragend;
+
+			void OnPress(bool pressed) { if (pressed && onpress != null) onpress(); }
+			void OnDragStart() { if (ondragstart != null) ondragstart(); }
+			void OnDrag(Vector2 delta) { if (ondrag != null) ondrag(); }
+			void OnDragEnd() { if (ondragend != null) ondragend(); }
+		}
+
 		public static StageScene Build<T>() where T : BaseGameManager
 		{
 			var scene = new StageScene();
@@ -235,7 +264,7 @@ namespace GameHost
 				Thing("福引屋さん", "チラシ1", o => ticket.OnFlyer()),
 				Thing("福引屋さん", "チラシ2", o => ticket.OnFlyer()),
 			});
-			UpThing(UpScreen.transform.Cast<Transform>().First(t => t.name == "AdPoster").gameObject, "広告チラシ", ticket.OnAdPaper);
+			UpThing(UpScreenGroup.GetUpObject("AdPoster"), "広告チラシ", ticket.OnAdPaper);
 			GameObject prompt = Blocker("広告を見る？", UI, ZPrompt, false);
 			Button("はい", prompt, ZPrompt - 0.1f, ticket.OnAdPaperYes);
 			Button("いいえ", prompt, ZPrompt - 0.1f, ticket.OnAdPaperNo);
