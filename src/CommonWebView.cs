@@ -45,6 +45,6 @@ public static class CommonWebView
 	public static void OnOpenURL()
 	{
 		Engine.Print("[広告] ウェブビューのリンク先を開く");
-		if (confirmation != null) confirmation.IsActive = false;
+		confirmation.IsActive = false;
 	}
 }
