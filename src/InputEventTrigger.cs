@@ -10,8 +10,13 @@ public class InputEventTrigger : MonoBehaviour
 	[SerializeField]
 	GameObject effect;
 
-	//UI上のタップ位置（IsUIObjectで更新）
+	//UI上のタップ位置（毎フレームとIsUIObjectで更新）
 	public static Vector3 UITapPoint { get; private set; }
+
+	void Update()
+	{
+		UITapPoint = Input.mousePosition;
+	}
 
 	/// <summary>
 	/// 今タップしている位置をUI上の位置として取る

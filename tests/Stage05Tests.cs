@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class Stage05Tests
@@ -8,6 +9,12 @@ public class Stage05Tests
 		using (var play = new Play("Stage05"))
 		{
 			play.Read();
+			//地球儀はドラッグで回る
+			play.Tap("地球儀");
+			play.Read();
+			play.Game.Drag("GlobeBody", "アップを閉じる");
+			Assert.NotEqual(Quaternion.identity, Play.Find("地球").transform.localRotation);
+			play.Tap("アップを閉じる");
 			play.Tap("水やり箱");
 			Assert.Equal("テンキーアップ（1行目）", play.Read());
 			play.Game.Type("WateringBoxInput", "うま");
