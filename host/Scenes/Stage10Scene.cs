@@ -21,9 +21,7 @@ namespace GameHost
 
 			//棚の鍵（パネル3枚と決定）
 			GameObject panel = scene.Up("SunaoPanel");
-			System.Action[] taps = { m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3 };
-			for (int i = 0; i < taps.Length; i++)
-				Add<UISprite>(scene.UpThing(panel, "LockPanel" + (i + 1), taps[i])).spriteName = "st10_key_n_base_1";
+			scene.Dials(panel, "st10_key_n_base_1", m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3);
 			StageScene.Deco(panel);
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
 

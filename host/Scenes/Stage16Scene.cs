@@ -1,6 +1,5 @@
 // Stage16: three dials (9, 2, 1) unlock the kitchen shelf, which holds the key to the shelf under
 // the TV, which holds the ball of yarn that clears the stage.
-using System;
 using UnityEngine;
 using static GameHost.Build;
 using static GameHost.Stage14Scene;
@@ -24,11 +23,7 @@ namespace GameHost
 
 			//台所の棚の鍵：３つのダイヤル
 			GameObject panel = scene.Up("LockPanel");
-			Action[] dials = { m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3 };
-			for (int i = 0; i < dials.Length; i++)
-			{
-				scene.UpThing(panel, "LockPanel" + (i + 1), dials[i]).AddComponent<UISprite>().spriteName = "st16_tenkey_1";
-			}
+			scene.Dials(panel, "st16_tenkey_1", m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3);
 			Answer(scene, panel, m.OnAnswerOK);
 			scene.Up("Memo");
 			scene.Up("Key");

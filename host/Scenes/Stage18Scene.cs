@@ -22,9 +22,7 @@ namespace GameHost
 
 			//絵合わせの鍵
 			GameObject panel = scene.Up("LockPanel");
-			scene.UpThing(panel, "LockPanel1", m.OnLockPanel1).AddComponent<UISprite>();
-			scene.UpThing(panel, "LockPanel2", m.OnLockPanel2).AddComponent<UISprite>();
-			scene.UpThing(panel, "LockPanel3", m.OnLockPanel3).AddComponent<UISprite>();
+			scene.Dials(panel, "", m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3);
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
 			StageScene.Deco(panel);
 			scene.Finish();

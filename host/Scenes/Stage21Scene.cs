@@ -23,11 +23,7 @@ namespace GameHost
 
 			//五つのダイヤルの鍵
 			GameObject panel = scene.Up("LockPanel");
-			scene.UpThing(panel, "LockPanel1", m.OnLockPanel1).AddComponent<UISprite>();
-			scene.UpThing(panel, "LockPanel2", m.OnLockPanel2).AddComponent<UISprite>();
-			scene.UpThing(panel, "LockPanel3", m.OnLockPanel3).AddComponent<UISprite>();
-			scene.UpThing(panel, "LockPanel4", m.OnLockPanel4).AddComponent<UISprite>();
-			scene.UpThing(panel, "LockPanel5", m.OnLockPanel5).AddComponent<UISprite>();
+			scene.Dials(panel, "", m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3, m.OnLockPanel4, m.OnLockPanel5);
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
 			StageScene.Deco(panel);
 			scene.Finish();

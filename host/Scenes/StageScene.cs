@@ -51,6 +51,12 @@ namespace GameHost
 			return Button(name, up, up.transform.position.z - 0.005f, onClick, active);
 		}
 
+		/// <summary>A lock's dials LockPanel1, LockPanel2, … in a close-up: each a sprite, tapped to turn.</summary>
+		public void Dials(GameObject up, string sprite, params Action[] taps)
+		{
+			for (int i = 0; i < taps.Length; i++) Add<UISprite>(UpThing(up, "LockPanel" + (i + 1), taps[i])).spriteName = sprite;
+		}
+
 		/// <summary>A shared piece of furniture that starts shut: its opened picture is off.</summary>
 		public void Shut(string room, string name)
 		{
