@@ -72,9 +72,12 @@ public sealed class Play : IDisposable
 
 	public static int Pref(string key) { return PlayerPrefs.GetInt(key, 0); }
 
+	/// <summary>Ends the run; a handler or coroutine that threw during the play fails the test.</summary>
 	public void Dispose()
 	{
+		string[] errors = Engine.Errors.ToArray();
 		try { Engine.Reset(); }
 		finally { File.Delete(prefs); }
+		Assert.True(errors.Length == 0, string.Join("\n", errors));
 	}
 }

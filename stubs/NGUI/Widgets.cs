@@ -25,12 +25,9 @@ public class UIWidget : UIRect
 	public int height { get { return mheight; } set { mheight = value; } }
 	public Vector2 localSize { get { return new Vector2(mwidth, mheight); } }
 
-	/// <summary>The object this widget's edges are tied to.</summary>
-	public GameObject AnchorTarget { get; private set; }
-
 	public virtual void MakePixelPerfect() { }
 
-	public void SetAnchor(GameObject go, int left, int bottom, int right, int top) { AnchorTarget = go; }
+	public void SetAnchor(GameObject go, int left, int bottom, int right, int top) { }
 }
 
 public class UIBasicSprite : UIWidget { }
@@ -140,7 +137,6 @@ public static class NGUITools
 		go.transform.parent = parent.transform;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localScale = Vector3.one;
-		go.layer = parent.layer;
 		return go;
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal bool persistent;
 
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject(string name)
 		{

@@ -76,7 +76,6 @@ namespace UnityEngine
 		{
 			var copy = new GameObject(source.name);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.activeself = source.activeself;
 			map[source] = copy;
 			map[source.transform] = copy.transform;

@@ -12,7 +12,6 @@ namespace UnityEngine
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Color color { get; set; } = Color.white;
-		public Sprite sprite { get; set; }
 	}
 
 	public class Camera : Behaviour

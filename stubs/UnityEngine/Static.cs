@@ -29,7 +29,7 @@ namespace UnityEngine
 		static Store store;
 
 		/// <summary>The file named by GAME_PREFS, else one in the user's data folder.</summary>
-		public static string FilePath
+		static string FilePath
 		{
 			get
 			{
@@ -48,7 +48,7 @@ namespace UnityEngine
 
 		static Store Data { get { if (store == null) Load(); return store; } }
 
-		public static void Save()
+		static void Save()
 		{
 			string path = FilePath;
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));

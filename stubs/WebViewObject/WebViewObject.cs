@@ -5,12 +5,10 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	Action<string> callback;
-
 	public string Url { get; private set; }
 	public bool Visible { get; private set; }
 
-	public void Init(Action<string> cb) { callback = cb; }
+	public void Init(Action<string> cb) { }
 
 	public void LoadURLWithData(string url)
 	{
