@@ -184,12 +184,11 @@ public class GameManager03 : BaseGameManager
     }
 
     /// <summary>
-    /// The first flagged spot is the one that gets wiped. If none is flagged, index stays 0 and
-    /// spot 1 is used.
+    /// The first flagged spot is the one that gets wiped. If none is flagged, nothing is wiped.
     /// </summary>
     public void OnDustDragRelease()
     {
-        int index = 0;
+        int index = -1;
         for (int i = 0; i < dustflags.Count; i++)
         {
             if (dustflags[i])
@@ -198,7 +197,7 @@ public class GameManager03 : BaseGameManager
                 break;
             }
         }
-        if (!dusts[index].gameObject.activeSelf)
+        if (index < 0 || !dusts[index].gameObject.activeSelf)
             return;
         dustflags[index] = false;
         swipecounts[index]++;

@@ -12,6 +12,9 @@ public class Stage03Tests
 			Assert.Equal("椅子置く前の雑巾タップ（1行目）", play.Read());
 			play.Tap("ゴミ1");
 			Assert.Equal("汚れている場所タップ（1行目）", play.Read());
+			//雑巾を持たずにこすっても、どの汚れも落ちない
+			for (int i = 0; i < 3; i++) play.Game.Drag("ゴミ2", "居間の背景");
+			Assert.True(Play.Shown("ゴミ1") && Play.Shown("ゴミ2") && Play.Shown("ゴミ3"));
 
 			play.Taps("右", "椅子");
 			Assert.Equal("椅子アップ（1行目）", play.Read());
