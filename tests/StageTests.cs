@@ -280,6 +280,22 @@ public class StageTests
 	}
 
 	[Fact]
+	public void TheClearScreenSharesThroughTheSnsPanelAndClosingItGivesTheButtonsBack()
+	{
+		using (var play = Started())
+		{
+			play.Taps("右", "右", "テキストを閉じる", "右", "テキストを閉じる", "窓", "テキストを閉じる", "クリアボタン");
+			List<string> buttons = play.Tappable;
+			play.Tap("シェアする");
+			Assert.Equal(new[] { "シェアを閉じる", "クリップボードにコピー" }, play.Tappable);
+			play.Tap("クリップボードにコピー");
+			Assert.Contains("[クリップボード] テスト1", Engine.Printed);
+			play.Tap("シェアを閉じる");
+			Assert.Equal(buttons, play.Tappable);
+		}
+	}
+
+	[Fact]
 	public void TheMenuTakesAScreenshotWithAFlashAndTheSnsPanelCopiesToTheClipboard()
 	{
 		using (var play = Started())

@@ -23,6 +23,8 @@ namespace GameHost
 		public GameObject UI { get; private set; }
 		readonly Dictionary<string, GameObject> rooms = new Dictionary<string, GameObject>();
 		int upcount;
+		Share share;
+		GameObject shareclose;
 
 		/// <summary>The room of that tag.</summary>
 		public GameObject Room(string tag) { return rooms[tag]; }
@@ -334,7 +336,7 @@ namespace GameHost
 			Set(toolbar, "leftarrow", Button("左", bottom, ZArrows, toolbar.OnLeftArrow));
 			Set(toolbar, "rightarrow", Button("右", bottom, ZArrows, toolbar.OnRightArrow));
 
-			Share share = Obj<Share>("Share", UI);
+			share = Obj<Share>("Share", UI);
 
 			//メニュー（開くと下から出てくる）
 			GameObject menuobj = Obj("メニュー画面", menu.gameObject);
@@ -380,7 +382,7 @@ namespace GameHost
 			Button("スクショを閉じる", shot, ZShare - 0.1f, share.OnClose);
 			Set(share, "screenshot", Fields("obj", shot, "screenshot", Obj<UI2DSprite>("撮った画像", shot)));
 			GameObject sharepanel = Obj("シェア画面", share.gameObject, false);
-			Button("シェアを閉じる", sharepanel, ZShare - 0.1f, share.OnClose);
+			shareclose = Button("シェアを閉じる", sharepanel, ZShare - 0.1f, share.OnClose);
 			Button("クリップボードにコピー", sharepanel, ZShare - 0.1f, share.OnClipBoardCopy);
 			Set(share, "shareobj", Fields("shareobj", sharepanel));
 		}
@@ -458,10 +460,13 @@ namespace GameHost
 			Button("不具合を報告", joint, ZClear - 0.1f, clear.OnReport);
 			Button("LINEスタンプを見る", joint, ZClear - 0.1f, clear.OnLineStamp);
 			Button("ほかのアプリ", joint, ZClear - 0.1f, clear.OnMoreApp);
-			Button("シェアする", joint, ZClear - 0.1f, clear.OnShare);
+			//シェアはメニューと同じシェア画面を開き、それを閉じるとクリア画面に戻る
+			Action onshare = () => { clear.OnShare(); share.OnSNS(); };
+			Button("シェアする", joint, ZClear - 0.1f, onshare);
 			Button("ホーム", joint, ZClear - 0.1f, clear.OnHome);
 			Set(clear, "snspr", new[] { Obj("クリアの自社PR1", joint, false), Obj("クリアの自社PR2", joint, false) });
-			Set(clear, "snsicons", new[] { Button("クリアのSNS", joint, ZClear - 0.1f, clear.OnShare, false) });
+			Set(clear, "snsicons", new[] { Button("クリアのSNS", joint, ZClear - 0.1f, onshare, false) });
+			OnClick(shareclose, () => { if (clear.IsJointActive) clear.OnShareClose(); });
 
 			GameObject comic = Blocker("漫画", clear.gameObject, ZClear - 0.2f, false);
 			Set(clear, "comic", Fields("body", comic, "pages", Enumerable.Range(1, 4).Select(i => Button("漫画" + i, comic, ZClear - 0.3f, clear.OnComic, false))));
