@@ -128,6 +128,21 @@ namespace GameHost
 				.Select(g => g.name).ToList();
 		}
 
+		/// <summary>What the game has put on the screen: the open close-up's sprite names and label texts, the page that shows, the ticket count.</summary>
+		static List<string> Shows()
+		{
+			var shown = new List<string>();
+			if (UpScreenGroup.Instance != null && UpScreenGroup.Instance.IsUpScreen)
+			{
+				Transform up = UpScreenGroup.Instance.transform.Cast<Transform>().First(t => t.gameObject.activeSelf && t.name == UpScreenGroup.Instance.NowUpScreenName);
+				shown.AddRange(up.GetComponentsInChildren<UIWidget>().Select(w => (w as UISprite)?.spriteName ?? (w as UILabel)?.text).Where(v => v != null));
+			}
+			shown.AddRange(UnityEngine.Object.FindObjectsOfType<Build.Page>().Select(p => p.name));
+			GameObject tickets = Engine.Find("抽選券の枚数").FirstOrDefault(g => g.activeInHierarchy);
+			if (tickets != null) shown.Add("抽選券の枚数 " + tickets.GetComponent<UILabel>().text);
+			return shown;
+		}
+
 		public string View()
 		{
 			var sb = new StringBuilder();
@@ -138,6 +153,8 @@ namespace GameHost
 			if (UpScreenGroup.Instance != null && UpScreenGroup.Instance.IsUpScreen) sb.Append("close-up: ").AppendLine(UpScreenGroup.Instance.NowUpScreenName);
 			BlueBird bird = UnityEngine.Object.FindObjectsOfType<BlueBird>().FirstOrDefault();
 			if (bird != null && bird.GetComponent<Renderer>().enabled) sb.Append("bird: ").AppendLine(bird.transform.parent.name);
+			List<string> shown = Shows();
+			if (shown.Count > 0) sb.Append("shows: ").AppendLine(string.Join(", ", shown));
 			if (ItemManager.Instance != null)
 			{
 				IEnumerable<string> items = UnityEngine.Object.FindObjectsOfType<ItemBox>().Where(b => !b.IsEmpty)

@@ -36,6 +36,7 @@ namespace GameHost
 				page.duration = 0.5f;
 				page.SetOnFinished(collection.PageTweenFinish);
 				Add<UI2DSprite>(page.gameObject);
+				Add<Page>(page.gameObject);
 			}
 
 			GameObject pagebg = Blocker("ページ背景", root, -1f);

@@ -22,7 +22,8 @@ namespace GameHost
 
 			//絵合わせの鍵
 			GameObject panel = scene.Up("LockPanel");
-			scene.Dials(panel, "", m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3);
+			//真ん中のダイヤルだけ絵が違う
+			scene.Dials(panel, "st18_tenkey_btn_1_1", m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3)[1].spriteName = "st18_tenkey_btn_2_1";
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
 			StageScene.Deco(panel);
 			scene.Finish();

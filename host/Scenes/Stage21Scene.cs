@@ -23,7 +23,9 @@ namespace GameHost
 
 			//五つのダイヤルの鍵
 			GameObject panel = scene.Up("LockPanel");
-			scene.Dials(panel, "", m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3, m.OnLockPanel4, m.OnLockPanel5);
+			//４つ目と５つ目のダイヤルは別の絵
+			UISprite[] dials = scene.Dials(panel, "st21_tenkey_btn1_1", m.OnLockPanel1, m.OnLockPanel2, m.OnLockPanel3, m.OnLockPanel4, m.OnLockPanel5);
+			dials[3].spriteName = dials[4].spriteName = "st21_tenkey_btn2_1";
 			scene.UpThing(panel, "決定", m.OnAnswerOK);
 			StageScene.Deco(panel);
 			scene.Finish();

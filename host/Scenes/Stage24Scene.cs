@@ -51,7 +51,7 @@ namespace GameHost
 		internal static object[] Pages(GameObject ui, string name, int count, Action next, Action finish, Action end)
 		{
 			GameObject body = Blocker(name, ui, ZClear, false);
-			GameObject[] pages = Enumerable.Range(1, count).Select(i => Obj<UISprite>(name + i, body, false).gameObject).ToArray();
+			GameObject[] pages = Enumerable.Range(1, count).Select(i => Add<Page>(Obj<UISprite>(name + i, body, false).gameObject).gameObject).ToArray();
 			foreach (GameObject page in pages) Add<TweenAlpha>(page).SetOnFinished(() => finish());
 			GameObject close = Button(name + "を閉じる", body, ZClear - 0.1f, end);
 			return Fields("body", body, "pages", pages, "buttons", new[] { Button("次のページ", body, ZClear - 0.1f, next, false) },

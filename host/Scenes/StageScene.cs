@@ -54,9 +54,11 @@ namespace GameHost
 		}
 
 		/// <summary>A lock's dials LockPanel1, LockPanel2, … in a close-up: each a sprite, tapped to turn.</summary>
-		public void Dials(GameObject up, string sprite, params Action[] taps)
+		public UISprite[] Dials(GameObject up, string sprite, params Action[] taps)
 		{
-			for (int i = 0; i < taps.Length; i++) Add<UISprite>(UpThing(up, "LockPanel" + (i + 1), taps[i])).spriteName = sprite;
+			var dials = new UISprite[taps.Length];
+			for (int i = 0; i < taps.Length; i++) (dials[i] = Add<UISprite>(UpThing(up, "LockPanel" + (i + 1), taps[i]))).spriteName = sprite;
+			return dials;
 		}
 
 		/// <summary>A shared piece of furniture that starts shut: its opened picture is off.</summary>
@@ -370,7 +372,7 @@ namespace GameHost
 			Tutorial tutorial = Obj<Tutorial>("遊び方画面", menu.gameObject);
 			GameObject tutorialbody = Blocker("遊び方の説明", tutorial.gameObject, ZTutorial, false);
 			Set(tutorial, "body", tutorialbody);
-			Set(tutorial, "pages", Enumerable.Range(1, 3).Select(i => Label("説明" + i, tutorialbody, "遊び方の説明（" + i + "ページ目）").gameObject));
+			Set(tutorial, "pages", Enumerable.Range(1, 3).Select(i => Add<Page>(Label("説明" + i, tutorialbody, "遊び方の説明（" + i + "ページ目）").gameObject).gameObject));
 			Button("説明の次へ", tutorialbody, ZTutorial - 0.1f, tutorial.OnNext);
 			Set(menu, "tutorial", tutorial);
 
@@ -469,7 +471,7 @@ namespace GameHost
 			OnClick(shareclose, () => { if (clear.IsJointActive) clear.OnShareClose(); });
 
 			GameObject comic = Blocker("漫画", clear.gameObject, ZClear - 0.2f, false);
-			Set(clear, "comic", Fields("body", comic, "pages", Enumerable.Range(1, 4).Select(i => Button("漫画" + i, comic, ZClear - 0.3f, clear.OnComic, false))));
+			Set(clear, "comic", Fields("body", comic, "pages", Enumerable.Range(1, 4).Select(i => Add<Page>(Button("漫画" + i, comic, ZClear - 0.3f, clear.OnComic, false)).gameObject)));
 		}
 
 		/// <summary>Fills the room groups' object lists and the group list, as the editor would have saved them.</summary>
