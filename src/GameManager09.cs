@@ -156,7 +156,7 @@ public class GameManager09 : BaseGameManager
 	{
 		// The open and closed fastener each have their own close-up text, chosen from which state
 		// is active now.
-		var tag = string.Format("バッグ{0}アップ", fasteners[0].activeSelf ? "閉まってる" : "開いた");
+		var tag = string.Format("バッグ{0}アップ", fasteners[0].activeSelf ? "開いた" : "閉まってる");
 		AddToStartStageTextSend("BaginWallet", tag, 0.02f, is_closebutton:true);
 		GetUpScreen.OnUpScreenName("BaginWallet", true);
 	}
@@ -164,7 +164,7 @@ public class GameManager09 : BaseGameManager
 	public void OnBaginWalletFastener()
 	{
 		ActiveChange(fasteners[0], fasteners[1]);
-		var tag = string.Format("バッグ{0}アップ", fasteners[0].activeSelf ? "閉まってる" : "開いた");
+		var tag = string.Format("バッグ{0}アップ", fasteners[0].activeSelf ? "開いた" : "閉まってる");
 		AddToStartStageTextSend("BaginWallet", tag, 0.02f, is_closebutton:true);
 	}
 

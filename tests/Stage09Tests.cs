@@ -9,7 +9,9 @@ public class Stage09Tests
 		{
 			play.Taps("テキストを閉じる", "右", "右", "右", "おかあちゃん");
 			Assert.Equal("おかあちゃんタップ１回目（1行目）", play.Read());
-			play.Taps("アップを閉じる", "右", "バッグ", "テキストを閉じる", "FastenerOpen");
+			play.Taps("アップを閉じる", "右", "バッグ");
+			Assert.Equal("バッグ閉まってるアップ（1行目）", play.Read());
+			play.Tap("FastenerClose");
 			Assert.Equal("バッグ開いたアップ（1行目）", play.Read());
 			play.Taps("InWallet", "テキストを閉じる", "アイテム欄1", "財布の中");
 			Assert.Equal("お財布に１００円を入れる（1行目）", play.Read());

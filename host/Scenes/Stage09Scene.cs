@@ -15,10 +15,10 @@ namespace GameHost
 			Set(manager, "bag", scene.Thing("ぼくの部屋1", "バッグ", o => manager.OnBaginWallet()));
 			scene.Thing("商店街通り", "バス停", o => manager.OnTimeTable());
 
-			//ファスナーが閉まっている（FastenerOpenが出ている）バッグ、開けると中に財布
+			//ファスナーが閉まっている（FastenerCloseが出ている）バッグ、開けると中に財布
 			GameObject bag = scene.Up("BaginWallet");
-			scene.UpThing(bag, "FastenerOpen", manager.OnBaginWalletFastener);
-			GameObject opened = scene.UpThing(bag, "FastenerClose", manager.OnBaginWalletFastener, false);
+			scene.UpThing(bag, "FastenerClose", manager.OnBaginWalletFastener);
+			GameObject opened = scene.UpThing(bag, "FastenerOpen", manager.OnBaginWalletFastener, false);
 			scene.UpThing(opened, "InWallet", manager.OnWallet);
 			scene.UpThing(scene.Up("Wallet"), "財布の中", manager.OnUpWallet);
 			scene.Up("Money100yen");
