@@ -194,22 +194,23 @@ public class GameManager18 : BaseGameManager
     {
         // The pickup screen closes only while the other item remains; on the last pickup it stays
         // open until the clear fade closes every screen.
-        if (!ClearCheck())
+        if (ClearCheck())
             GetUpScreen.SelectUpScreenClose("Knit");
 
         // Clear waits for this text to finish, and the check runs again because the other item may
-        // have been taken during the wait.
-        yield return AddToStartStageTextSend("Knit", "ニットアップ", 0.02f, false, true);
+        // have been taken during the wait. On the last pickup the items stay untappable while the
+        // text shows: an item's text would stop this one, and the clear would never come.
+        yield return AddToStartStageTextSend("Knit", "ニットアップ", 0.02f, !ClearCheck(), true);
         if (!ClearCheck())
             StartCoroutine(IStageClear());
     }
 
     IEnumerator IGetWool()
     {
-        if (!ClearCheck())
+        if (ClearCheck())
             GetUpScreen.SelectUpScreenClose("Wool");
 
-        yield return AddToStartStageTextSend("Wool", "毛糸玉アップ", 0.02f, false, true);
+        yield return AddToStartStageTextSend("Wool", "毛糸玉アップ", 0.02f, !ClearCheck(), true);
 
         if (!ClearCheck())
             StartCoroutine(IStageClear());

@@ -17,11 +17,15 @@ public class Stage18Tests
 			play.Taps("アップを閉じる", "押入れ");
 			play.Read();
 
+			//一つ目を取ると押入れに戻り、最後の一つは見せたままクリアへ
 			play.Tap("Knit");
 			Assert.Equal("ニットアップ（1行目）", play.Read());
-			play.Tap("アップを閉じる");
-			play.Read();
+			Assert.Equal("Armoire", UpScreenGroup.Instance.NowUpScreenName);
 			play.Tap("Wool");
+			Assert.Equal("Wool", UpScreenGroup.Instance.NowUpScreenName);
+			//その間に持っているニットを見ようとしてもクリアは止まらない
+			play.Game.Tap("アイテム欄1");
+			play.Game.Tap("アイテム欄1");
 			Assert.Equal("毛糸玉アップ（1行目）", play.Read());
 			Assert.Equal("自宅のおかあちゃんの部屋", StageGroup.Instance.Location);
 			Assert.True(Play.Find("ブランケット").activeSelf);
