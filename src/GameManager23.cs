@@ -143,11 +143,15 @@ public class GameManager23 : BaseGameManager
         if (!Session.GetBoolean("鍵使った"))
         {
             // The shelf needs the toothpick first to clear the dust, then the key; using the
-            // toothpick returns early so one tap does only one step.
+            // toothpick returns early so one tap does only one step. The dusty-shelf text shows
+            // only while the dust is still there.
             if (!Session.GetBoolean("アイテム(爪楊枝)"))
             {
-                AudioController.Play("アップ");
-                AddToStartStageTextSend("ホコリ取る前の棚");
+                if (!Session.GetBoolean("ホコリとった"))
+                {
+                    AudioController.Play("アップ");
+                    AddToStartStageTextSend("ホコリ取る前の棚");
+                }
             }
             else
             {

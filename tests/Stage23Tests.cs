@@ -18,6 +18,9 @@ public class Stage23Tests
 			Assert.Equal("Pick", UpScreenGroup.Instance.NowUpScreenName);
 			play.Taps("アップを閉じる", "左", "自宅へ", "左", "アイテム欄3", "台所の棚");
 			Assert.Equal("鍵穴に爪楊枝を使う（1行目）", play.Read());
+			//ホコリを取った後は、ホコリ取る前の棚とは言わない
+			play.Tap("台所の棚");
+			Assert.Null(play.Text);
 			play.Taps("アイテム欄2", "台所の棚");
 			Assert.Equal("テンキー正解（1行目）", play.Read());
 
