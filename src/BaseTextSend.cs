@@ -86,6 +86,8 @@ public class BaseTextSend
 
         //スキップや遅延途中アクションのために待機時間中キャッシュ
         cache_text = textdata;
+        // A skip left over from an earlier message does not stop this one.
+        IsSendStop = false;
 
         //テキストウィンドウが非表示だったら表示
         if (!textwindow.activeSelf)
@@ -152,7 +154,7 @@ public class BaseTextSend
             }
         }
         //送りじゃなかったら一気にテキストを表示
-        else { text_label.text = textdata; }
+        else { text_label.text = textdata.Replace("$", string.Empty).Replace("#", string.Empty); }
 
         //最後の文字が特定の文字じゃなかったら
         if (!last.Equals("#"))
