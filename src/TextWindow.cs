@@ -148,6 +148,10 @@ public class TextWindow : Singleton<TextWindow> {
           }
           yield return new WaitForSeconds(sendtime);
         }
+        // A window closed while the line was typed runs none of the line's end steps.
+        if (isclose) {
+          break;
+        }
       }
 
       IsClick = false;
@@ -302,11 +306,12 @@ public class TextWindow : Singleton<TextWindow> {
   /// </summary>
   void WindowClose(bool isobjcoll) {
     textwindow.collider2D.enabled = true;
+    isclose = true;
+    IsActive = false;
+    // Set after IsActive, whose setter unblocks the stage.
     if (stagegroup != null) {
       stagegroup.IsObjColl = isobjcoll;
     }
-    isclose = true;
-    IsActive = false;
     IsClick = false;
     TextLabel = string.Empty;
     if (BaseGameManager.Instance != null) {
