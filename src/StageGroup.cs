@@ -144,17 +144,14 @@ public class StageGroup : Singleton<StageGroup>
 	//Location一覧を作る
 	private void InitLocation()
 	{
-		int index = 0;
-		// The IDs assume groups of the same location sit next to each other in grouplist. GroupBy
-		// keeps first-appearance order but numbers items in group order, so for locations A,B,A
-		// the IDs A=[0,1] and B=[2] no longer match grouplist indices.
+		// Each ID is the group's own index in grouplist, so groups of one location need not sit
+		// next to each other: for locations A,B,A the IDs are A=[0,2] and B=[1].
 		var glist = grouplist.GroupBy(g => g.Location).ToList();
 
 		foreach(var group in glist) {
 			List<int> ids = new List<int>();
 			foreach(var value in group) {
-				ids.Add(index);
-				index++;
+				ids.Add(grouplist.IndexOf(value));
 			}
 
 			if(!locationlist.ContainsKey(group.Key)) {
@@ -280,11 +277,11 @@ public class StageGroup : Singleton<StageGroup>
 			}
 		}
 
-		// If a stage is already current, every group stays hidden and id is ignored.
+		// If a stage is already current, that stage is shown again and id is ignored.
 		if(nowobj == null) {
 			nowobj = grouplist[id].CacheGameObject;
-			nowobj.SetActive(true);
 		}
+		nowobj.SetActive(true);
 	}
 
 	//場所と種類を指定して探し出す
