@@ -80,10 +80,9 @@ public class RandomTicket : MonoBehaviour {
 	int prev_id = -1;
 	string upobj_name;
 	void TicketChoose() {
-		// Rerolls until the id differs from the last one. With only one ticket and prev_id 0, this
-		// loop never ends.
+		// Rerolls until the id differs from the last one; a single ticket is shown again.
 		int id = UnityEngine.Random.Range (0, tickets.Count);
-		while (id == prev_id) {
+		while (tickets.Count > 1 && id == prev_id) {
 			id = UnityEngine.Random.Range (0, tickets.Count);
 		}
 		tickets [id].SetActive (true);
