@@ -264,7 +264,7 @@ public class GameManager05 : BaseGameManager {
             // マイナス方向も。.
 
             // +。
-            if (globe_yangle >= 0.01f) {
+            if (globe_yangle >= 0.0f) {
 
                 // After release the step decays by 5 per second toward zero, so the globe keeps
                 // turning and slows down; from 20 it takes about 4 seconds to stop.
@@ -279,7 +279,7 @@ public class GameManager05 : BaseGameManager {
                 }
 
             // -。
-            } else if (globe_yangle < -0.01f) {
+            } else if (globe_yangle < 0.0f) {
 
                 globe_yangle += Time.deltaTime * 5.0f;
 

@@ -122,8 +122,10 @@ public class GameManager16 : BaseGameManager
 	/// <summary>天井の低い部屋の棚タップ</summary>
 	public override void OnTVDownShelf(SpriteRenderer sprite)
 	{
-		if( Session.GetBoolean("アイテム(鍵)") )
+		// Once the key has opened it, the shelf opens and shuts without the key.
+		if( Session.GetBoolean("アイテム(鍵)") || Session.GetBoolean("鍵使った") )
 		{
+			Session.SetBoolean("鍵使った",true);
 			base.OnTVDownShelf (sprite);
 			GetItem.ItemUsed( new string[]{"アイテム(鍵)"} );	//鍵を消す
 			// Shelf open shows the yarn; closed shows the keyhole.

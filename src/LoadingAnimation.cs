@@ -39,6 +39,8 @@ public class LoadingAnimation : Singleton<LoadingAnimation>
 
     public void AnimaStart(float fadein)
     {
+        // A fade still running stops here, so it cannot hide the covers after this one starts.
+        StopAllCoroutines();
         objs.ForEach(obj =>
         {
             // Every cover restarts from transparent and active before the fade, even mid-fade.
@@ -71,6 +73,7 @@ public class LoadingAnimation : Singleton<LoadingAnimation>
 
     public void AnimaStop(float fadeout)
     {
+        StopAllCoroutines();
         objs.ForEach(obj =>
         {
             obj.alpha = 1;

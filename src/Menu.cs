@@ -133,7 +133,6 @@ public class Menu : MonoBehaviour {
 
   //ヒント閉じる
   public void OnHintClose() {
-    AudioController.Play ("タップ");
     HintClose();
   }
 

@@ -39,9 +39,8 @@ public class PanelStage11 : MonoBehaviour {
 		// "MeterPanelN" maps to index N-1; a name that is not a number parses to 0 and then to -1.
 		int.TryParse(objname.Replace("MeterPanel", string.Empty), out id);
 		id -= 1;
-		// Counters wrap within icons.Count, not targets.Count, so targets needs at least that many
-		// entries.
-		int next = counts[id] >= icons.Count - 1 ? 0 : counts[id] + 1;//現在のカウントより大きいかどうか
+		// Counters wrap within targets.Count, as each count is a target index.
+		int next = counts[id] >= targets.Count - 1 ? 0 : counts[id] + 1;//現在のカウントより大きいかどうか
 		counts[id] = next;
 
 		Vector3 mpos = icons[id].position;

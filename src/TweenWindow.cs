@@ -56,13 +56,14 @@ public class TweenWindow : MonoBehaviour {
 		//音
 		AudioController.Stop ("窓開ける");
 		AudioController.Stop ("窓しめる");
-		// Starting Closed, forward runs on opening; starting Open, forward runs on closing.
+		// Starting Closed, forward runs on opening; starting Open, forward runs on closing. The
+		// sound follows the way the window now moves.
 		if(state == State.Close) {
-			AudioController.Play ("窓しめる");
+			AudioController.Play (IsClose ? "窓しめる" : "窓開ける");
 			tweenpos.Play(!IsClose);
 		}
 		else if(state == State.Open) {
-			AudioController.Play ("窓開ける");
+			AudioController.Play (IsClose ? "窓しめる" : "窓開ける");
 			tweenpos.Play(IsClose);
 		}
 	}

@@ -62,5 +62,10 @@ namespace UnityEngine
 		{
 			Engine.StopCoroutines(this, c => c.methodname == methodName);
 		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(this, c => true);
+		}
 	}
 }
