@@ -209,14 +209,14 @@ public class GameManager03 : BaseGameManager
             dusts[index].SetActive(false);
         
         //クリア判定
-        bool conditions = false;
+        bool isdustleft = false;
         // The stage clears only when all three spots are inactive.
         for (int i = 0; i < dusts.Count; i++)
         {
-            conditions |= dusts[i].gameObject.activeSelf;
+            isdustleft |= dusts[i].gameObject.activeSelf;
         }
 
-        if(!conditions)
+        if(!isdustleft)
         {
             StartCoroutine(IStageClear());
         }

@@ -225,14 +225,14 @@ public class GameManager04 : BaseGameManager
         if (Session.GetBoolean("パネル正解", false))
             return;
         List<int> checkanswers = panels.Select(item => item.Count).ToList();
-        bool flg = true;
+        bool iscorrect = true;
         // Only the positions present in both lists are compared. If either list is empty, the
         // result counts as correct.
         for (int i = 0; i < checkanswers.Count && i < answers.Count; i++)
         {
-            flg &= checkanswers[i] == answers[i];
+            iscorrect &= checkanswers[i] == answers[i];
         }
-        if (flg)
+        if (iscorrect)
         {
             // On a correct answer, the panels' colliders are turned off so the code cannot be
             // changed afterwards.
