@@ -189,8 +189,8 @@ public class GameManager08 : BaseGameManager
 
 		// The code is checked after every tap, so the stage clears as soon as the buttons read 6,
 		// 5, 4 with no confirm button.
-		var igual = MyExtention.ListIntEqual(tapcount, answers);
-		if(igual)
+		var is_same = MyExtention.ListIntEqual(tapcount, answers);
+		if(is_same)
 		{
 			Session.SetBoolean("解錠", true);
 			// Buttons are made untappable so further taps cannot change the digits or start the

@@ -212,10 +212,10 @@ public class GameManager09 : BaseGameManager
 	{
 		// Full-width 1, 3, 0 and colon are turned into ASCII first so that full-width input matches
 		// the ASCII answers.
-		var give = ui_input.value.Replace("１", "1").Replace("３", "3").Replace("０", "0").Replace("：", ":");
+		var answer = ui_input.value.Replace("１", "1").Replace("３", "3").Replace("０", "0").Replace("：", ":");
 		// Several spellings of the same time are accepted. The match is a containment test, so
 		// extra text around an answer still passes.
-		if(give.MultipleContains("13時10分", "13:10", "十三時十分", "1310", "一時十分", "110", "1:10"))
+		if(answer.MultipleContains("13時10分", "13:10", "十三時十分", "1310", "一時十分", "110", "1:10"))
 		{
 			// Input and OK are made untappable so a second submission cannot start the clear
 			// sequence again.

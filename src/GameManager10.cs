@@ -254,9 +254,9 @@ public class GameManager10 : BaseGameManager
 		// Once unlocked, OK does nothing, so the result effect and text cannot replay.
 		if(Session.GetBoolean("解錠", false)) return;
 
-		var igual = MyExtention.ListIntEqual(tapcount, answers);
-		deco.Play(igual);
-		if(igual)
+		var is_same = MyExtention.ListIntEqual(tapcount, answers);
+		deco.Play(is_same);
+		if(is_same)
 		{
 			Session.SetBoolean("解錠", true);
 			// Panels are made untappable so the digits stay at the solved values.
