@@ -103,9 +103,9 @@ public class GameManager11 : BaseGameManager
 	{
 		// The packing tape still being active means the box is unopened, so the closed-box
 		// dialogue is chosen.
-		string _箱 = packingtape.activeSelf ? "箱アップ" : "箱開いたアップ";
+		string boxtag = packingtape.activeSelf ? "箱アップ" : "箱開いたアップ";
 		if (inmedicinechest.activeSelf || inpicture.activeSelf) {
-			AddToStartStageTextSend ("BaggageBox", _箱, 0.02f, false, true);
+			AddToStartStageTextSend ("BaggageBox", boxtag, 0.02f, false, true);
 		} else {
 			AddToStartCommonTextSend ("なにもない", 0.02f, false, true);
 		}
@@ -188,9 +188,9 @@ public class GameManager11 : BaseGameManager
 	/// Returns whether the entered digits match; on a match the unlock flag is set so
 	/// OnUpMedicineChest goes straight to the clear event.
 	/// </summary>
-	public bool PanelCheck (List<int> count)
+	public bool PanelCheck (List<int> counts)
 	{
-		bool OK = MyExtention.ListIntEqual (count, answers);
+		bool OK = MyExtention.ListIntEqual (counts, answers);
 		if (OK) {
 			Session.SetBoolean ("解錠", true);
 			AudioController.Play ("正解");

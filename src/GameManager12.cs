@@ -60,17 +60,17 @@ public class GameManager12 : BaseGameManager
 		}
 		var body = UpScreenGroup.GetUpObject ("MedicineBody").transform;
 		var count = 0;
-		var temp = new List<Transform> ();
+		var pair = new List<Transform> ();
 		// Children are sorted by name and split into pairs, so pair n holds the two sprites for
 		// medicine n. The child names must sort so that each medicine's two sprites sit next to
 		// each other.
 		foreach (var child in from Transform t in body orderby t.name select t) {
-			temp.Add (child);
+			pair.Add (child);
 			count++;
 			if (count % 2 == 0) {
 				count = 0;
-				medicines.Add (temp);
-				temp = new List<Transform> ();
+				medicines.Add (pair);
+				pair = new List<Transform> ();
 			}
 		}
 		yield return null;
@@ -140,7 +140,7 @@ public class GameManager12 : BaseGameManager
 		Check (2);
 	}
 
-	void Check (int medicid)
+	void Check (int bagid)
 	{
 		int itemid = -1;
 		int bit = 0;
@@ -162,14 +162,14 @@ public class GameManager12 : BaseGameManager
 		}
 		// A bag takes at most six points and each medicine can be placed twice; any tap beyond
 		// that places nothing but still runs the answer check below.
-		if (medicinebags [medicid].Count < 6 && medic_counts [itemid] < 2) {
-			int j = medicinebags [medicid].Count;
-			int k = medic_counts [itemid];
-			medicines [itemid] [k].position = medicinebags [medicid].Points [j].position;
-			medicines [itemid] [k].SetActive (true);
+		if (medicinebags [bagid].Count < 6 && medic_counts [itemid] < 2) {
+			int pointid = medicinebags [bagid].Count;
+			int pieceid = medic_counts [itemid];
+			medicines [itemid] [pieceid].position = medicinebags [bagid].Points [pointid].position;
+			medicines [itemid] [pieceid].SetActive (true);
 			medic_counts [itemid]++;
-			medicinebags [medicid].Count++;
-			medicinebags [medicid].Type |= bit;
+			medicinebags [bagid].Count++;
+			medicinebags [bagid].Type |= bit;
 			// The label shows how many of this medicine are left: 2 minus the number placed, so 2,
 			// then 1, then hidden at 0.
 			medicine_labels [itemid].text = (2 - medic_counts [itemid]).ToString ();
@@ -181,12 +181,12 @@ public class GameManager12 : BaseGameManager
 				medicine_labels [itemid].enabled = false;
 			}
 		}
-		bool isanswermatch = true;
+		bool isallplaced = true;
 		// The combination is judged only after all six medicines have been placed.
 		for (int i = 0; i < medic_counts.Count; i++) {
-			isanswermatch &= medic_counts [i] >= 2;
+			isallplaced &= medic_counts [i] >= 2;
 		}
-		if (!isanswermatch) {
+		if (!isallplaced) {
 			//すべての薬数が容量を満たしていない
 			return;
 		}
