@@ -61,8 +61,7 @@ public class GameManager06 : BaseGameManager {
 
         // ステージ開始イベント再生後。
         var data = GetStageText.GetText("ステージ開始イベント");
-        // The first line of the start text is flagged before it plays; the text data is fetched
-        // fresh here each time.
+        // The first line of the start text is flagged before it plays.
         data[0].IsLine = true;
 
         yield return AddToStartStageTextSend(data, "ステージ開始イベント", 0.02f, false);

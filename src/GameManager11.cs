@@ -152,7 +152,7 @@ public class GameManager11 : BaseGameManager
 		// After the last item is taken, the box dialogue is switched to the shared "nothing" text
 		// so later taps say the box is empty.
 		if (!inmedicinechest.activeSelf && !inpicture.activeSelf) {
-			uptext ["UpBaggageBox"] = string.Format ("なにもない_common");
+			uptext ["UpBaggageBox"] = "なにもない_common";
 			AddTextSend ("なにもない", GetCommonTextSend ("なにもない", 0.02f, false, true));
 		}
 		GetItem.OnItemGetTwoString ("アイテム(薬箱)", "MedicineChest", true);
@@ -164,7 +164,7 @@ public class GameManager11 : BaseGameManager
 	{
 		inpicture.SetActive (false);
 		if (!inmedicinechest.activeSelf && !inpicture.activeSelf) {
-			uptext ["UpBaggageBox"] = string.Format ("なにもない_common");
+			uptext ["UpBaggageBox"] = "なにもない_common";
 			AddTextSend ("なにもない", GetCommonTextSend ("なにもない", 0.02f, false, true));
 		}
 		GetItem.OnItemGetTwoString ("アイテム(絵)", "Picture", true);
