@@ -41,7 +41,7 @@ public class TweenWindow : MonoBehaviour {
 		// from there.
 		state = _state;
 
-		IsClose = state == State.Close ? true : false;
+		IsClose = state == State.Close;
 
 		WindowTransform.localPosition = points [IsClose ? 1 : 0];
 		tweenpos.from = points [IsClose ? 1 : 0];
