@@ -59,7 +59,7 @@ public class CameraObj : MonoBehaviour
 
             // Scales the screen width to a 480 longest side. For example, a 1080×1920 screen gives
             // 480/1920×1080 = 270.
-            int setwidth = (int)((float)size / (float)Mathf.Max(Screen.width, Screen.height) * Screen.width);
+            int setwidth = (int)((float)size / Mathf.Max(Screen.width, Screen.height) * Screen.width);
 
             // The sprite uses height size minus 100, which is 380, from the bottom-left of the
             // texture.
