@@ -55,7 +55,7 @@ public class CameraObj : MonoBehaviour
         {
             IsActive = true;
 
-            var tex = (Texture2D)ScreenShot.LoadScreenShot(480);
+            var tex = (Texture2D)ScreenShot.LoadScreenShot(size);
 
             // Scales the screen width to a 480 longest side. For example, a 1080×1920 screen gives
             // 480/1920×1080 = 270.
