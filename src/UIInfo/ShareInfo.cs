@@ -60,19 +60,15 @@ namespace UIInfo {
     }
 
     public void OnShare() {
-      Texture _screenshot = null;
-      _screenshot = ScreenShot.LoadScreenShot (480);
-      ShareOpne (_screenshot);
+      ShareOpne (ScreenShot.LoadScreenShot (480));
     }
 
     /// <summary>
     /// The capture runs first; the loaded 480-sized texture is only available inside the callback.
     /// </summary>
     public void OnScreenShotShare() {
-      Texture _screenshot = null;
       StartCoroutine (ScreenShot.ITakeScreenShot (() => {
-        _screenshot = ScreenShot.LoadScreenShot (480);
-        ShareOpne (_screenshot);
+        ShareOpne (ScreenShot.LoadScreenShot (480));
         return;
       }, 480));
     }
