@@ -67,9 +67,9 @@ public class ActAdConfirmation : MonoBehaviour
 
         isopenurl = true;
 
-        var obj = AudioController.Play("タップ");
+        var tapsound = AudioController.Play("タップ");
         // The URL opens only after the tap sound's clip length, so the sound plays fully first.
-        CoroutineCommon.CallWaitForSeconds(obj.clipLength, () => 
+        CoroutineCommon.CallWaitForSeconds(tapsound.clipLength, () => 
         {
             CommonWebView.OnOpenURL();
         });
