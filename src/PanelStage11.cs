@@ -47,16 +47,16 @@ public class PanelStage11 : MonoBehaviour {
 		mpos.y = targets[next].position.y;
 		icons [id].position = mpos;
 
-		bool isana = true;
+		bool isunsolved = true;
 
 		// With no manager, panels stay clickable; a passing PanelCheck disables every icon's
 		// parent collider.
 		if(manager != null) {
-			isana = !(manager.PanelCheck(counts));
+			isunsolved = !(manager.PanelCheck(counts));
 		}
 
 		//パネルクリック以降、触れなくする
-		if(!isana) {
+		if(!isunsolved) {
 			icons.ForEach(item => item.parent.collider2D.enabled = false);
 		}
 
