@@ -66,8 +66,8 @@ public class CharacterBase : MonoBehaviour {
 			return;
 		}
 
-		bool flag = (platetype == TextPlate.PlateType.Name ? true : false);
-		IsActive = !flag;
+		bool nameonly = (platetype == TextPlate.PlateType.Name);
+		IsActive = !nameonly;
 
 		//キャラクター表示
 		if (IsActive) {
