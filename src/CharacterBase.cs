@@ -97,9 +97,7 @@ public class CharacterBase : MonoBehaviour {
 				bool flag_option = false;
 
 				if(Singleton<StageGroup>.Instance != null) {
-					// Uses a non-short-circuit &, so Location is read even when the name is not
-					// "ぼく".
-					flag_option = (Singleton<StageGroup>.Instance.Location.Contains("店") & (nameface == "ぼく"));
+					flag_option = (Singleton<StageGroup>.Instance.Location.Contains("店") && (nameface == "ぼく"));
 				}
 
 				option.SetActive(flag_option);
