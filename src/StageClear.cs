@@ -125,7 +125,7 @@ public class StageClear : Singleton<StageClear> {
 		float.TryParse(vect2str[1], out max);
 
 		firstfadetime = Random.Range(min, max);
-		clearanima = PlayerPrefs.GetString("clearanima", "off") == "on" ? true : false;
+		clearanima = PlayerPrefs.GetString("clearanima", "off") == "on";
 
 		// Starts hidden; the setter also runs the banner-hide side effect when turning joint off
 		// is not involved.
