@@ -1087,10 +1087,10 @@ public class BaseGameManager : Singleton<BaseGameManager>
 		AudioController.Play("タイトルのぼくをタップ");
 
 		//0からプラス方向は端数還元なのでパターン数 + 1 して調整
-		int num = UnityEngine.Random.Range(1, maxtext + 1);
-		// num runs from 1 to maxtext inclusive, because Random.Range(int, int) excludes its upper
+		int pattern_no = UnityEngine.Random.Range(1, maxtext + 1);
+		// pattern_no runs from 1 to maxtext inclusive, because Random.Range(int, int) excludes its upper
 		// bound. With maxtext 2, the suffix is "01" or "02", formatted as two digits.
-		string get_tag = PublicMethod.StringBuild(commontag, num.ToString("d2"));
+		string get_tag = PublicMethod.StringBuild(commontag, pattern_no.ToString("d2"));
 
 		//テキスト送り
 		this.AddToStartCommonTextSend(get_tag);
