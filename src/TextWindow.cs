@@ -96,8 +96,7 @@ public class TextWindow : Singleton<TextWindow> {
     }
 
     if (textlist == null) {
-      string msg = PublicMethod.StringBuild ("テキストデータがありません ");
-      TextLabel = msg;
+      TextLabel = PublicMethod.StringBuild ("テキストデータがありません ");
       yield break;
     }
 
