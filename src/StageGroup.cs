@@ -264,8 +264,7 @@ public class StageGroup : Singleton<StageGroup>
 		nowobj = grouplist[id].CacheGameObject;
 		nowobj.SetActive(true);
 
-		string locationtag = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
-		Location = locationtag;
+		Location = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
 	}
 
 	//最初今のステージを表示
@@ -318,8 +317,7 @@ public class StageGroup : Singleton<StageGroup>
 		if(id < grouplist.Count) {
 			returnid = grouplist[id].Tag;
 
-			string locationtag = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
-			Location = locationtag;
+			Location = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
 		}
 		else {
 			returnid = "バグです";
