@@ -231,11 +231,11 @@ public class GameManager14 : BaseGameManager
 		if( Session.GetBoolean("解錠") ) return;
 
 		// Passes if the input holds either spelling, including inside longer text.
-		bool b = ui_input.value.MultipleContains( new string[]{ "かえる", "カエル" } );
+		bool isok = ui_input.value.MultipleContains( new string[]{ "かえる", "カエル" } );
 
-		deco.Play(b);
-		if(b){
-			Session.SetBoolean("解錠",b);
+		deco.Play(isok);
+		if(isok){
+			Session.SetBoolean("解錠",isok);
 			AudioController.Play("正解");
 			AddToStartCommonTextSend("テンキー正解");
 		}

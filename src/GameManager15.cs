@@ -151,12 +151,12 @@ public class GameManager15 : BaseGameManager
 		string spritename = panels[buttonid].spriteName;
 		// The "_push" suffix on the sprite name is the pressed state; sprite and bitmask flip
 		// together so they stay in step.
-		bool b = spritename.Contains("_push");
+		bool ispush = spritename.Contains("_push");
 
-		panels[buttonid].spriteName = b? spritename.Replace("_push",string.Empty) : spritename + "_push";
+		panels[buttonid].spriteName = ispush? spritename.Replace("_push",string.Empty) : spritename + "_push";
 
 		// Example: with 12 set, pressing panel 6 gives 12 | 32 = 44.
-		if(!b)	set_answer |= panelflags[buttonid];
+		if(!ispush)	set_answer |= panelflags[buttonid];
 		else set_answer &= ~panelflags[buttonid];
 
 		return set_answer;

@@ -180,11 +180,11 @@ public class GameManager16 : BaseGameManager
 	{
 		if( Session.GetBoolean("解錠") ) return;
 
-		bool b = tapcount.ListIntEqual( answers );
+		bool isok = tapcount.ListIntEqual( answers );
 
-		deco.Play(b);
-		if(b){
-			Session.SetBoolean("解錠",b);
+		deco.Play(isok);
+		if(isok){
+			Session.SetBoolean("解錠",isok);
 			// Dials are frozen after the solve so their values can no longer change.
 			lockpanels.ForEach( delegate( UISprite panel ){ panel.collider2D.enabled = false; } );
 			AudioController.Play("正解");
