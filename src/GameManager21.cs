@@ -294,13 +294,13 @@ public class GameManager21 : BaseGameManager
         if (Session.GetBoolean("解錠")) return;
 
         // 答え合わせ
-        bool _b = MyExtention.ListIntEqual(tapcount, answers);
+        bool _isok = MyExtention.ListIntEqual(tapcount, answers);
 
         // 丸付け
-        deco.Play(_b);
+        deco.Play(_isok);
 
         // The answer is five dial values compared position by position against answers.
-        if (_b)
+        if (_isok)
         {
             // アイテム消費
             GetItem.ItemUsed("アイテム(メモ2)");

@@ -280,12 +280,12 @@ public class GameManager22 : BaseGameManager
         if (Session.GetBoolean("解錠")) return;
 
         // 答え合わせ
-        bool _b = MyExtention.MultipleContains(ui_input.value, "カッター", "かったー");
+        bool _isok = MyExtention.MultipleContains(ui_input.value, "カッター", "かったー");
 
         // 丸付け
-        deco.Play(_b);
+        deco.Play(_isok);
 
-        if (_b)
+        if (_isok)
         {
             // Turning off the input collider freezes the accepted answer.
             ui_input.collider2D.enabled = false;
