@@ -273,11 +273,11 @@ public class GameManager18 : BaseGameManager
     {
         if (Session.GetBoolean("解錠")) return;
 
-        var contain = MyExtention.ListIntEqual(tapcount, answers);
+        var isok = MyExtention.ListIntEqual(tapcount, answers);
 
-        deco.Play(contain);
+        deco.Play(isok);
 
-        if (contain)
+        if (isok)
         {
             Session.SetBoolean("解錠", true);
 
