@@ -54,7 +54,7 @@ public class GameManager18 : BaseGameManager
 
         armoires.Add(UpScreenGroup.GetUpObject("Knit"));
         armoires.Add(UpScreenGroup.GetUpObject("Wool"));
-        // Both items start visible; ClearCheck later treats a hidden item as one already taken.
+        // Both items start visible; IsItemLeft later treats a hidden item as one already taken.
         armoires.ForEach(obj =>
         {
             obj.SetActive(true);
@@ -171,7 +171,7 @@ public class GameManager18 : BaseGameManager
     /// </summary>
     public void OnKnit()
     {
-        // Hiding this before the coroutine starts lets ClearCheck see that the knit has been
+        // Hiding this before the coroutine starts lets IsItemLeft see that the knit has been
         // taken.
         armoires[0].SetActive(false);
         GetItem.OnItemGetTwoString("アイテム(ニット)", "Knit", true);
@@ -194,29 +194,29 @@ public class GameManager18 : BaseGameManager
     {
         // The pickup screen closes only while the other item remains; on the last pickup it stays
         // open until the clear fade closes every screen.
-        if (ClearCheck())
+        if (IsItemLeft())
             GetUpScreen.SelectUpScreenClose("Knit");
 
         // Clear waits for this text to finish, and the check runs again because the other item may
         // have been taken during the wait. On the last pickup the items stay untappable while the
         // text shows: an item's text would stop this one, and the clear would never come.
-        yield return AddToStartStageTextSend("Knit", "ニットアップ", 0.02f, !ClearCheck(), true);
-        if (!ClearCheck())
+        yield return AddToStartStageTextSend("Knit", "ニットアップ", 0.02f, !IsItemLeft(), true);
+        if (!IsItemLeft())
             StartCoroutine(IStageClear());
     }
 
     IEnumerator IGetWool()
     {
-        if (ClearCheck())
+        if (IsItemLeft())
             GetUpScreen.SelectUpScreenClose("Wool");
 
-        yield return AddToStartStageTextSend("Wool", "毛糸玉アップ", 0.02f, !ClearCheck(), true);
+        yield return AddToStartStageTextSend("Wool", "毛糸玉アップ", 0.02f, !IsItemLeft(), true);
 
-        if (!ClearCheck())
+        if (!IsItemLeft())
             StartCoroutine(IStageClear());
     }
 
-    bool ClearCheck()
+    bool IsItemLeft()
     {
         // True while at least one item has not been picked up; false means both are gathered.
         return armoires[0].activeSelf || armoires[1].activeSelf;
