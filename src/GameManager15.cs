@@ -46,8 +46,7 @@ public class GameManager15 : BaseGameManager
 		// Panel objects must be named StickBoxPanel1 to StickBoxPanel6; list index is the number
 		// minus one.
 		for( int i = 1; i <= 6; ++i ){
-			string _tag = "StickBoxPanel" + i;
-			panels.Add( UpScreenGroup.GetUpObject(_tag).GetComponent<UISprite>() );
+			panels.Add( UpScreenGroup.GetUpObject("StickBoxPanel" + i).GetComponent<UISprite>() );
 		}
 
 		yield return null;

@@ -38,8 +38,7 @@ public class GameManager16 : BaseGameManager
 		window.Init( TweenWindow.State.Close );
 
 		for( int i = 1; i <= 3; ++i ){
-			GameObject uoobj = UpScreenGroup.GetUpObject( "LockPanel" + i );
-			lockpanels.Add( uoobj.GetComponent<UISprite>() );
+			lockpanels.Add( UpScreenGroup.GetUpObject( "LockPanel" + i ).GetComponent<UISprite>() );
 			// Every dial starts at 1, matching the first dial sprite.
 			tapcount.Add(1);
 		}

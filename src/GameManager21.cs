@@ -53,10 +53,9 @@ public class GameManager21 : BaseGameManager
         // 画面管理
         for (int i = 1; i <= 5; i++)
         {
-            string _tag = "LockPanel" + i;
             // panels[i] and tapcount[i] both refer to dial i+1, so PanelCheck can use one index
             // for both lists.
-            panels.Add(UpScreenGroup.GetUpObject(_tag).GetComponent<UISprite>());
+            panels.Add(UpScreenGroup.GetUpObject("LockPanel" + i).GetComponent<UISprite>());
 
             // 回数初期化
             tapcount.Add(1);

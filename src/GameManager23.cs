@@ -62,8 +62,7 @@ public class GameManager23 : BaseGameManager
         // 開閉スタンドタブ
         for (int i = 1; i <= 3; i++)
         {
-            string _tag = "StandTab" + i;
-            standtabs.Add(UpScreenGroup.GetUpObject(_tag).transform);
+            standtabs.Add(UpScreenGroup.GetUpObject("StandTab" + i).transform);
         }
 
         yield return null;
