@@ -53,8 +53,7 @@ public class GameManager17 : BaseGameManager
         {
             // The label sits on the first child; the parent keeps the collider that OnAnswerOK
             // disables.
-            var item = UpScreenGroup.GetUpObject(paneltags[i]).transform.GetChild(0);
-            panels.Add(item.GetComponent<UILabel>());
+            panels.Add(UpScreenGroup.GetUpObject(paneltags[i]).transform.GetChild(0).GetComponent<UILabel>());
             // Every panel starts at index 0, while the label keeps whatever text the scene holds
             // until the first tap.
             tapcount.Add(0);

@@ -45,8 +45,7 @@ public class GameManager18 : BaseGameManager
 
         for (int i = 0; i < paneltags.Length; i++)
         {
-            var item = UpScreenGroup.GetUpObject(paneltags[i]);
-            panels.Add(item.GetComponent<UISprite>());
+            panels.Add(UpScreenGroup.GetUpObject(paneltags[i]).GetComponent<UISprite>());
             // Panels start at 1 rather than 0, matching the 1 to 5 range that PanelCheck cycles
             // through.
             tapcount.Add(1);
