@@ -45,7 +45,7 @@ public class GameManager15 : BaseGameManager
 
 		// Panel objects must be named StickBoxPanel1 to StickBoxPanel6; list index is the number
 		// minus one.
-		for( int i = 1; i <= 6; ++i ){
+		for( int i = 1; i <= panelflags.Count; ++i ){
 			panels.Add( UpScreenGroup.GetUpObject("StickBoxPanel" + i).GetComponent<UISprite>() );
 		}
 

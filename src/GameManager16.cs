@@ -37,7 +37,7 @@ public class GameManager16 : BaseGameManager
 		GetStageGroup.ActiveStage("居間");
 		window.Init( TweenWindow.State.Close );
 
-		for( int i = 1; i <= 3; ++i ){
+		for( int i = 1; i <= answers.Count; ++i ){
 			lockpanels.Add( UpScreenGroup.GetUpObject( "LockPanel" + i ).GetComponent<UISprite>() );
 			// Every dial starts at 1, matching the first dial sprite.
 			tapcount.Add(1);

@@ -51,7 +51,7 @@ public class GameManager21 : BaseGameManager
         boxs.Add(UpScreenGroup.GetUpObject("LockBoxOpen"));
 
         // 画面管理
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= answers.Count; i++)
         {
             // panels[i] and tapcount[i] both refer to dial i+1, so PanelCheck can use one index
             // for both lists.
