@@ -311,18 +311,18 @@ public class StageGroup : Singleton<StageGroup>
 	//ステージタグを取得
 	private string _StageTag(int id)
 	{
-		string returnid = string.Empty;
+		string stagetag = string.Empty;
 
 		// A negative id is not checked here and throws.
 		if(id < grouplist.Count) {
-			returnid = grouplist[id].Tag;
+			stagetag = grouplist[id].Tag;
 
 			Location = PublicMethod.StringBuild(grouplist[id].Location, "の", grouplist[id].Tag);
 		}
 		else {
-			returnid = "バグです";
+			stagetag = "バグです";
 		}
 
-		return returnid;
+		return stagetag;
 	}
 }

@@ -89,13 +89,13 @@ public class TextPlate : MonoBehaviour {
   /// An empty name hides the plate. Only PlateType.Icon shows it, with its sprite name built from
   /// the speaker's name.
   /// </summary>
-  public void PlateChange(PlateType tyep, string _name) {
+  public void PlateChange(PlateType type, string _name) {
     if (string.IsNullOrEmpty (_name)) {
       iconplate.IsActive = false;
       return;
     }
-    bool istype = tyep == PlateType.Name;
-    iconplate.IsActive = !istype;
+    bool nameonly = type == PlateType.Name;
+    iconplate.IsActive = !nameonly;
     if (iconplate.IsActive) {
       iconplate.PlateColor (false);
       iconplate.NameLabel = _name;
