@@ -56,14 +56,13 @@ public class TweenWindow : MonoBehaviour {
 		//音
 		AudioController.Stop ("窓開ける");
 		AudioController.Stop ("窓しめる");
-		// Starting Closed, forward runs on opening; starting Open, forward runs on closing. The
-		// sound follows the way the window now moves.
+		// The sound follows the way the window now moves.
+		AudioController.Play (IsClose ? "窓しめる" : "窓開ける");
+		// Starting Closed, forward runs on opening; starting Open, forward runs on closing.
 		if(state == State.Close) {
-			AudioController.Play (IsClose ? "窓しめる" : "窓開ける");
 			tweenpos.Play(!IsClose);
 		}
 		else if(state == State.Open) {
-			AudioController.Play (IsClose ? "窓しめる" : "窓開ける");
 			tweenpos.Play(IsClose);
 		}
 	}
